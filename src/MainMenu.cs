@@ -1,0 +1,183 @@
+using UnityEngine;
+using TMPro;
+using UnityEngine.UI;
+
+public class MainMenu : MonoBehaviour {
+	public TextMeshProUGUI musicLbl;
+	public TextMeshProUGUI sfxLbl;
+	
+	public TextMeshProUGUI videoLbl;
+	public TextMeshProUGUI noteLbl;
+
+	public TextMeshProUGUI immersiveLbl;
+	public TextMeshProUGUI shadowLbl;
+	
+	public TextMeshProUGUI verLbl;
+	
+	public Button socialButton;
+	public Image gpgsImage;
+
+	private void Awake() {
+		Debug.Log("Swapping icon: "+gpgsImage.sprite);
+		socialButton.image.overrideSprite = gpgsImage.sprite;
+		immersiveLbl.gameObject.transform.parent.gameObject.SetActive(true);
+		verLbl.text = "ver. "+AppUtil.VersionString();
+	}
+	
+	private void Start() {
+		RefreshSFXLbl();
+		RefreshMusicLbl();
+		RefreshNotesLbl();
+		RefreshVideoLbl();
+		RefreshImmersiveLbl();
+		RefreshShadowsLbl();
+	}
+	
+	private void Update() {
+		if(Input.GetKeyDown(KeyCode.Escape)) {
+			CloseTapped();
+		}
+	}
+	
+	public void HandleResBtn() {
+		Debug.Log("RESOLUTION");
+		Screen.SetResolution(720, 1280, true, 30);
+		Camera.main.gameObject.SetActive(false);
+		Camera.main.gameObject.SetActive(true);
+	}
+	
+	public void HandleShadowsBtn() {
+		bool shadowsWereDisabled = false;
+		// A missing key counts as shadows enabled. Each tap flips the stored 0 or 1.
+		if(PlayerPrefs.HasKey("shadowsDisabled")) {
+			shadowsWereDisabled = PlayerPrefs.GetInt("shadowsDisabled") == 1;
+		}
+		shadowsWereDisabled = !shadowsWereDisabled;
+		PlayerPrefs.SetInt("shadowsDisabled", shadowsWereDisabled ? 1 : 0);
+		RefreshShadowsLbl();
+		// City.shadowsDisabled is set after the saved value so both agree.
+		City.shadowsDisabled = shadowsWereDisabled;
+	}
+	
+	public void HandleVideoBtn() {
+		NBAdManager.adsDisabled = !NBAdManager.adsDisabled;
+		RefreshVideoLbl();
+	}
+	
+	public void HandleNoteBtn() {
+		NBNotificationManager.notesDisabled = !NBNotificationManager.notesDisabled;
+		RefreshNotesLbl();
+	}
+	
+	public void HandleMusicBtn() {
+		NBSoundManager.isMusicMuted = !NBSoundManager.isMusicMuted;
+		RefreshMusicLbl();
+	}
+	
+	public void HandleSFXBtn() {
+		NBSoundManager.isSFXMuted = !NBSoundManager.isSFXMuted;
+		RefreshSFXLbl();
+	}
+	
+	public void HandleImmersiveBtn() {
+		bool immersiveWasDisabled = false;
+		if(PlayerPrefs.HasKey("immersiveDisabled")) {
+			immersiveWasDisabled = PlayerPrefs.GetInt("immersiveDisabled") == 1;
+		}
+		immersiveWasDisabled = !immersiveWasDisabled;
+		PlayerPrefs.SetInt("immersiveDisabled", immersiveWasDisabled ? 1 : 0);
+		RefreshImmersiveLbl();
+		// Full screen is the inverse of the stored "immersiveDisabled" flag.
+		Screen.fullScreen = !immersiveWasDisabled;
+	}
+	
+	private void RefreshMusicLbl() {
+		// Sprite 3 marks an option as off and sprite 4 as on. All Refresh labels follow this rule.
+		musicLbl.text = " <sprite="+(NBSoundManager.isMusicMuted?"3":"4")+">Music";
+	}
+	
+	private void RefreshSFXLbl() {
+		sfxLbl.text = " <sprite="+(NBSoundManager.isSFXMuted?"3":"4")+">SFX";
+	}
+
+	private void RefreshVideoLbl() {
+		videoLbl.text = " <sprite="+(NBAdManager.adsDisabled?"3":"4")+">Video Offers";
+	}
+
+	private void RefreshNotesLbl() {
+		noteLbl.text = " <sprite="+(NBNotificationManager.notesDisabled?"3":"4")+">Reminders";
+	}
+
+	
+	private void RefreshImmersiveLbl() {
+		// As in HandleImmersiveBtn, a missing key means the option is enabled.
+		bool thisWasDisabled = false;
+		if(PlayerPrefs.HasKey("immersiveDisabled")) {
+			thisWasDisabled = PlayerPrefs.GetInt("immersiveDisabled") == 1;
+		}
+		immersiveLbl.text = " <sprite="+(thisWasDisabled?"3":"4")+">Immersive";
+	}
+	
+	private void RefreshShadowsLbl() {
+		bool thisWasDisabled = false;
+		if(PlayerPrefs.HasKey("shadowsDisabled")) {
+			thisWasDisabled = PlayerPrefs.GetInt("shadowsDisabled") == 1;
+		}
+		shadowLbl.text = " <sprite="+(thisWasDisabled?"3":"4")+">Shadows";
+	}
+	
+	public void BuildingsTapped() {
+		CloseTapped();
+		Hud.ShowBuildingShop(true);
+	}
+	
+	public void CloudTapped() {
+		// The cloud menu opens only once a player ID exists. Otherwise the tap does nothing and
+		// the menu stays open.
+		if(NBSync.playerID != null) {
+			CloseTapped();
+			Hud.ShowCloudMenu();
+		}
+	}
+	
+	public void GamesTapped() {
+		Application.OpenURL("http://www.gamestudio.example/moregames.php?platform="+Application.platform.ToString());
+	}
+	
+	public void ShopTapped() {
+		CloseTapped();
+		Hud.ShowIAPShop();
+	}
+
+	public void SocialTapped() {
+		NBSocial.ShowNativeAchievementsUI ();
+	}
+	
+	public void CloseTapped() {
+		Debug.Log("CloseTapped()");
+		// Hud state is reset before the menu object destroys itself. The Escape key and the other
+		// buttons route through here.
+		Hud.instance.showingMenu = null;
+		Hud.instance.HideButtons(false);
+		Destroy(gameObject);
+	}
+	
+	public void AdvanceTapped() {
+		int nextLvl = Player.cityLvl + 1;
+		int maxCityLvl = City.popLimits.Length;	// NBO
+		
+		Player.cityLvl = nextLvl;
+		// Going past the last city in popLimits wraps back to city 1.
+		if(Player.cityLvl > maxCityLvl) {
+			Player.cityLvl = 1;
+		}
+		
+		// Starting coins scale with the city number. City 3 starts with 3 × StartCoins. Earnings
+		// and upgrade counts are reset before the city advances.
+		Player.coins = Player.StartCoins*Player.cityLvl;
+		Player.earnRate = 0;
+		UpgradeDefs.ClearCounts();
+		
+		City.instance.Advance();
+	}
+}
