@@ -271,7 +271,7 @@ public class Lot : MonoBehaviour {
 		// Construction takes at least 1 second. It is divided by timeScale because the timer uses
 		// wall-clock DateTime. For example, lotLvl 5 minus 1 of offsets gives 4s, or 2s at
 		// timeScale 2.
-		float constTime = Mathf.Max(1, (lotLvl - UpgradeDefs.GetVar(UpgradeVar.BuildTimeOff) - UpgradeDefs.GetVar(UpgradeVar.EpicBuildTimeOff)) ) / Time.timeScale;
+		float constTime = Mathf.Max(1, (float)(lotLvl - UpgradeDefs.GetVar(UpgradeVar.BuildTimeOff) - UpgradeDefs.GetVar(UpgradeVar.EpicBuildTimeOff)) ) / Time.timeScale;
 		constructTime = DateTime.Now.AddSeconds(constTime);
 		
 		if(crane32Info == null) {
