@@ -25,6 +25,7 @@ public static class CityHost {
 	static bool paused;
 	static DlgStub lastDlg;
 	static GameObject lastMenu;
+	static int errors;
 	// The HUD's own texts and buttons (menus open as its children).
 	static TextMeshProUGUI[] hudTexts;
 	static Button[] hudButtons;
@@ -48,6 +49,7 @@ public static class CityHost {
 		paused = Done = false;
 		lastDlg = null;
 		lastMenu = null;
+		errors = 0;
 		lastFrame = DateTime.Now;
 		Frames(5);
 	}
@@ -112,6 +114,9 @@ public static class CityHost {
 		try {
 			Command(line.Trim());
 		} catch (Exception e) {
+			if (e is TargetInvocationException && e.InnerException != null) {
+				e = e.InnerException;
+			}
 			Say("error: " + e.Message);
 			Debug.LogError(e.ToString());
 		} finally {
@@ -126,10 +131,14 @@ public static class CityHost {
 		}
 		string[] p = line.Split(new[] { ' ' }, 2);
 		string arg = p.Length > 1 ? p[1].Trim() : "";
+		if (paused && new[] { "tap", "press", "dialog", "key" }.Contains(p[0])) {
+			Say("the app is paused; resume first");
+			return;
+		}
 		switch (p[0]) {
 		case "wait":
 			float s = float.Parse(arg, CultureInfo.InvariantCulture);
-			Frames(s);
+			RunFor(s);
 			Say("waited " + s + " s");
 			break;
 		case "tap":
@@ -207,7 +216,7 @@ public static class CityHost {
 		Notices();
 	}
 
-	public static void Frames(float seconds) {
+	public static void RunFor(float seconds) {
 		DateTime end = DateTime.Now.AddSeconds(seconds);
 		do {
 			Frame();
@@ -220,8 +229,11 @@ public static class CityHost {
 		}
 	}
 
-	// Prints a dialog or menu as it opens, and notices the game's own quit.
+	// Prints a dialog or menu as it opens and a script's exception, and notices the game's quit.
 	static void Notices() {
+		for (; errors < EngineHost.exceptions.Count; errors++) {
+			Say("[script error] " + EngineHost.exceptions[errors].Message);
+		}
 		DlgStub d = NavController.CurrentDialog();
 		if (d != null && d != lastDlg) {
 			Say("[dialog] " + DlgStr(d));
@@ -247,6 +259,10 @@ public static class CityHost {
 
 	static void Tap(string name) {
 		if (DialogOpen()) {
+			return;
+		}
+		if (Hud.instance.showingMenu != null) {
+			Say("the menu " + Hud.instance.showingMenu.name.Replace("(Clone)", "") + " covers the city; close it first");
 			return;
 		}
 		List<Transform> found = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == name && t.gameObject.activeInHierarchy).ToList();
@@ -424,7 +440,7 @@ public static class CityHost {
 			default: return "[icon]";
 			}
 		});
-		return Regex.Replace(s, "<[^>]*>", "").Replace("\n", " / ").Trim();
+		return Regex.Replace(Regex.Replace(s, "<[^>]*>", "").Trim(), "\\s*\n\\s*", " / ");
 	}
 
 	static void Say(string s) {

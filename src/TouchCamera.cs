@@ -9,8 +9,6 @@ public class TouchCamera : MonoBehaviour {
 
 	public static TouchCamera instance;
 
-	Action pendingShot;
-
 	void Awake() {
 		instance = this;
 	}
@@ -38,27 +36,12 @@ public class TouchCamera : MonoBehaviour {
 		Camera.main.transform.position += new Vector3(pos.x - at.x, 0, pos.z - at.z);
 	}
 
-	// Taken at the end of the frame (at once without a TouchCamera). Nothing is drawn here, so the
-	// picture is a blank texture of the screen's size (half size unless fullSize).
+	// Taken at once: nothing is drawn here, so the picture is a blank texture of the screen's size
+	// (half size unless fullSize).
 	public static void StartScreenshot(Action taken, Action<Texture2D> complete, bool fullSize) {
-		Action shot = () => {
-			int d = fullSize ? 1 : 2;
-			Texture2D tex = new Texture2D(Screen.width / d, Screen.height / d);
-			if (taken != null) taken();
-			if (complete != null) complete(tex);
-		};
-		if (instance == null) {
-			shot();
-		} else {
-			instance.pendingShot = shot;
-		}
-	}
-
-	void LateUpdate() {
-		if (pendingShot != null) {
-			Action shot = pendingShot;
-			pendingShot = null;
-			shot();
-		}
+		int d = fullSize ? 1 : 2;
+		Texture2D tex = new Texture2D(Screen.width / d, Screen.height / d);
+		if (taken != null) taken();
+		if (complete != null) complete(tex);
 	}
 }

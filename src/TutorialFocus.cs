@@ -24,8 +24,7 @@ public class TutorialFocus : MonoBehaviour {
 		if (s >= 0 && s <= LastTutStep) {
 			tutText.text = steps[s];
 		} else {
-			double goal = City.popLimits[Player.cityLvl - 1];
-			tutText.text = "Welcome to <b>" + City.cityNames[Player.cityLvl - 1] + "</b>! Reach a population of " + Hud.PreSufStr(goal) + ' ' + Hud.NumSuffix(goal, true) + " to advance.";
+			tutText.text = "Welcome to <b>" + City.cityNames[Player.cityLvl - 1] + "</b>! Grow its population to reach the next city.";
 		}
 	}
 
