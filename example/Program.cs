@@ -44,6 +44,7 @@ public static class CityHost {
 	public static void Boot(TextWriter output = null) {
 		w = output ?? TextWriter.Null;
 		EngineHost.Reset();
+		NavController.Clear();
 		CityBuilder.RegisterCities();
 		BuildScene();
 		paused = Done = false;

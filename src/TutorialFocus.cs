@@ -12,7 +12,7 @@ public class TutorialFocus : MonoBehaviour {
 
 	static string[] steps = {
 		"Welcome, Mayor! Tap an empty lot and buy it to start your city.",
-		"Press <b>Build</b> to construct. Each press upgrades your oldest building.",
+		"Construction has started! Then press <b>Build</b>: each press upgrades your oldest building.",
 		"Keep building until a lot reaches <b>lvl 5</b>.",
 		"Visit <b>City Hall</b> and buy an upgrade.",
 		"Visit the <b>Parking</b> lot and buy a car.",

@@ -19,6 +19,11 @@ public static class NavController {
 		Debug.Log("Dialog: " + title + " | " + msg + " [" + btn0 + "|" + btn1 + "]");
 	}
 
+	// A restart of the app: no dialog stays open.
+	public static void Clear() {
+		dialogs.Clear();
+	}
+
 	public static DlgStub CurrentDialog() {
 		return dialogs.Count > 0 ? dialogs[0] : null;
 	}
