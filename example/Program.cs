@@ -437,6 +437,8 @@ public static class CityHost {
 			case "0": return "[pop]";
 			case "1": return "[coin]";
 			case "2": return "[bux]";
+			case "3": return "[off] ";
+			case "4": return "[on] ";
 			case "5": return "[key]";
 			default: return "[icon]";
 			}
