@@ -13,6 +13,8 @@ public class GameState : MonoBehaviour {
 	public static readonly long RefDateTicks = new DateTime(2015, 1, 1).Ticks;
 
 	void Awake() {
+		// A newer save on the cloud server (pushed elsewhere, or of a linked player) comes first.
+		NBSync.getSaveIfNeeded();
 		string s = PlayerPrefs.GetString("save");
 		// No save: every value takes its new player default.
 		JObject j = string.IsNullOrEmpty(s) ? new JObject() : JObject.Parse(s);

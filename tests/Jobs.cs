@@ -31,8 +31,9 @@ public class Jobs : Play {
 		Assert.Contains("tapped " + v.name, Do("tap " + v.name));
 		Assert.False(hasCoin());
 		Assert.Equal(b + (isBux ? bux * mult : 0), Player.bux);
-		// Less the frames' earnings.
-		Near(isBux ? 0 : secs * mult * Player.earnRate, Player.coins - coins - Player.earnRate * (Time.time - t), 1e-3);
+		// Less the frames' earnings (Time.time is a float: a small error scaled to them is allowed).
+		double frames = Player.earnRate * (Time.time - t), pay = isBux ? 0 : secs * mult * Player.earnRate;
+		Assert.InRange(Player.coins - coins - frames - pay, -1e-3 * (pay + frames) - 1e-9, 1e-3 * (pay + frames) + 1e-9);
 	}
 
 	[Fact]

@@ -71,8 +71,8 @@ public static class NBSync {
 		} else if (id == playerID) {
 			msg = "This device already uses player ID " + id + ".";
 		} else {
+			// Sync 0: the server save is newer, so the next start pulls it.
 			SetDevice(id, 0);
-			getSaveIfNeeded();
 			msg = "This device now uses player ID " + id + ". Its saved game loads on the next start.";
 		}
 		Debug.Log("NBSync.registerCode(" + code + "): " + msg);
