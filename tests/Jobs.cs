@@ -21,6 +21,22 @@ public class Jobs : Play {
 		return list(City.instance);
 	}
 
+	// Buys the first vehicle at that lot's list; returns it once it spawned and moves.
+	GameObject BuyFirst(string lot, Func<City, List<GameObject>> list) {
+		Do("tap " + lot, "press HandleUpgradeButton 0", "key Escape");
+		GameObject v = Spawned(list)[0];
+		Vector3 p = v.transform.position;
+		Do("wait 0.5");
+		Assert.True((v.transform.position - p).magnitude > 1);
+		return v;
+	}
+
+	// Places a vehicle over the view centre, where a finger can reach it.
+	static void ToViewCentre(GameObject v) {
+		Vector3 at = TouchCamera.LookingAtXZ();
+		v.transform.position = new Vector3(at.x, v.transform.position.y, at.z);
+	}
+
 	// A vehicle with a pickup is tapped: it pays secs of earnings or bux (ten times if large).
 	void TapPickup(GameObject v, Func<bool> hasCoin, double secs, double bux) {
 		Assert.True(hasCoin());
@@ -163,13 +179,9 @@ public class Jobs : Play {
 	[Fact]
 	public void J08_Cars() {
 		Start("{tutStep:-1,coins:1e6}", AllLots(1, 5));
-		Do("tap lot-parking", "press HandleUpgradeButton 0", "key Escape");
+		GameObject car = BuyFirst("lot-parking", c => c.roadCars);
 		Assert.Equal(1, City.carsUnlocked);
 		Assert.InRange(1e6 - Player.coins, 13330 - 2000, 13330);
-		GameObject car = Spawned(c => c.roadCars)[0];
-		Vector3 p = car.transform.position;
-		Do("wait 0.5");
-		Assert.True((car.transform.position - p).magnitude > 1);
 		Car c = car.GetComponent<Car>();
 		c.SpawnCoin();
 		TapPickup(car, c.HasCoin, .5, 1);
@@ -178,30 +190,19 @@ public class Jobs : Play {
 	[Fact]
 	public void J09_Boats() {
 		Start("{tutStep:-1,coins:1e9}", AllLots(1, 5));
-		Do("tap lot-port", "press HandleUpgradeButton 0", "key Escape");
+		GameObject boat = BuyFirst("lot-port", c => c.boats);
 		Assert.Equal(1, City.boatsUnlocked);
-		GameObject boat = Spawned(c => c.boats)[0];
-		Vector3 p = boat.transform.position;
-		Do("wait 0.5");
-		Assert.True((boat.transform.position - p).magnitude > 1);
-		Vector3 at = TouchCamera.LookingAtXZ();
-		boat.transform.position = new Vector3(at.x, boat.transform.position.y, at.z);
+		ToViewCentre(boat);
 		TapPickup(boat, boat.GetComponent<Boat>().HasCoin, 15, 10);
 	}
 
 	[Fact]
 	public void J10_Planes() {
 		Start("{tutStep:-1,coins:1e6}", AllLots(1, 5));
-		Do("tap lot-airport", "press HandleUpgradeButton 0", "key Escape");
+		GameObject plane = BuyFirst("lot-airport", c => c.airPlanes);
 		Assert.Equal(1, City.planesUnlocked);
 		Assert.InRange(1e6 - Player.coins, 570025 - 2000, 570025);
-		GameObject plane = Spawned(c => c.airPlanes)[0];
-		Vector3 p = plane.transform.position;
-		Do("wait 0.5");
-		Assert.True((plane.transform.position - p).magnitude > 1);
-		// Placed over the view centre, where a finger can reach it.
-		Vector3 at = TouchCamera.LookingAtXZ();
-		plane.transform.position = new Vector3(at.x, plane.transform.position.y, at.z);
+		ToViewCentre(plane);
 		TapPickup(plane, plane.GetComponent<Airplane>().HasCoin, 15, 10);
 	}
 
