@@ -25,14 +25,14 @@ public static class CityHost {
 	static bool paused;
 	static DlgStub lastDlg;
 	static GameObject lastMenu;
-	static int errors;
+	static int errors, urls;
 	// The HUD's own texts and buttons (menus open as its children).
 	static TextMeshProUGUI[] hudTexts;
 	static Button[] hudButtons;
 	public static bool Done { get; private set; }
 
 	public static void Main() {
-		Console.WriteLine("City host. Commands: wait S | tap NAME | press METHOD [N] | dialog N | key Escape | pause | resume | url URL | gift ITEM | show | scene | quit");
+		Console.WriteLine("City host. Commands: wait S | tap NAME | press METHOD [N] | dialog N | key Escape | pause | resume | url URL | gift ITEM | drag DX DY | pinch F | show | scene | quit");
 		Boot(Console.Out);
 		Run(Console.In, Console.Out);
 	}
@@ -46,11 +46,12 @@ public static class CityHost {
 		EngineHost.Reset();
 		NavController.Clear();
 		CityBuilder.RegisterCities();
+		EngineHost.buildScene = BuildScene;
 		BuildScene();
 		paused = Done = false;
 		lastDlg = null;
 		lastMenu = null;
-		errors = 0;
+		errors = urls = 0;
 		lastFrame = DateTime.Now;
 		Frames(5);
 	}
@@ -132,7 +133,7 @@ public static class CityHost {
 		}
 		string[] p = line.Split(new[] { ' ' }, 2);
 		string arg = p.Length > 1 ? p[1].Trim() : "";
-		if (paused && new[] { "tap", "press", "dialog", "key" }.Contains(p[0])) {
+		if (paused && new[] { "tap", "press", "dialog", "key", "drag", "pinch" }.Contains(p[0])) {
 			Say("the app is paused; resume first");
 			return;
 		}
@@ -183,6 +184,13 @@ public static class CityHost {
 			NBSyncItems.Send(arg, "1");
 			Say("gift " + arg + " queued on the gift server; the game checks at start and on resume");
 			break;
+		case "drag":
+			string[] d2 = arg.Split(' ');
+			Stroke(new Vector2(float.Parse(d2[0], CultureInfo.InvariantCulture), float.Parse(d2[1], CultureInfo.InvariantCulture)), 1);
+			break;
+		case "pinch":
+			Stroke(Vector2.zero, float.Parse(arg, CultureInfo.InvariantCulture));
+			break;
 		case "show":
 			Show();
 			break;
@@ -190,8 +198,11 @@ public static class CityHost {
 			Scene();
 			break;
 		case "quit":
-			Player.Save();
-			Say("saved; bye");
+			// The player leaves the app: it goes to the background (the game saves) and ends.
+			if (!paused) {
+				EngineHost.Pause(true);
+			}
+			Say("left the app; bye");
 			Done = true;
 			break;
 		default:
@@ -235,6 +246,9 @@ public static class CityHost {
 		for (; errors < EngineHost.exceptions.Count; errors++) {
 			Say("[script error] " + EngineHost.exceptions[errors].Message);
 		}
+		for (; urls < Application.openedURLs.Count; urls++) {
+			Say("[opened] " + Application.openedURLs[urls]);
+		}
 		DlgStub d = NavController.CurrentDialog();
 		if (d != null && d != lastDlg) {
 			Say("[dialog] " + DlgStr(d));
@@ -258,12 +272,49 @@ public static class CityHost {
 		return NavController.IsShowingDialog();
 	}
 
-	static void Tap(string name) {
+	// No dialog or menu covers the city; waits as a finger would after a menu closes.
+	static bool CityFree() {
 		if (DialogOpen()) {
-			return;
+			return false;
 		}
 		if (Hud.instance.showingMenu != null) {
 			Say("the menu " + Hud.instance.showingMenu.name.Replace("(Clone)", "") + " covers the city; close it first");
+			return false;
+		}
+		// City ignores lot taps for half a second after a menu closes; a finger is not that fast.
+		while ((DateTime.Now.Ticks - Hud.instance.lastToggleTicks) < 5500000) {
+			Frame();
+		}
+		return true;
+	}
+
+	// One finger from the screen centre moved by d, or (d zero) two fingers whose distance is
+	// multiplied by f; over a few frames, then held a frame and released.
+	static void Stroke(Vector2 d, float f) {
+		if (!CityFree()) {
+			return;
+		}
+		const int n = 6;
+		Vector2 c = new Vector2(Screen.width / 2, Screen.height / 2), r = new Vector2(Screen.width / 5, 0);
+		Vector2[] a = new Vector2[n + 2], b = new Vector2[n + 2];
+		for (int k = 0; k <= n + 1; k++) {
+			float t = Math.Min(k, n) / (float)n;
+			float s = 1 + (f - 1) * t;
+			a[k] = f == 1 ? c + d * t : c - r * s;
+			b[k] = c + r * s;
+		}
+		if (f == 1) {
+			Input.SimulateTouch(a);
+			Say("dragged " + d.x + "," + d.y);
+		} else {
+			Input.SimulateTouch(a, b);
+			Say("pinched x" + f);
+		}
+		Frames(n + 4);
+	}
+
+	static void Tap(string name) {
+		if (!CityFree()) {
 			return;
 		}
 		List<Transform> found = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == name && t.gameObject.activeInHierarchy).ToList();
@@ -278,11 +329,8 @@ public static class CityHost {
 			Say(name + " is not where a finger can tap it (screen " + Mathf.RoundToInt(sp.x) + "," + Mathf.RoundToInt(sp.y) + ")");
 			return;
 		}
-		// City ignores lot taps for half a second after a menu closes; a finger is not that fast.
-		while ((DateTime.Now.Ticks - Hud.instance.lastToggleTicks) < 5500000) {
-			Frame();
-		}
-		Input.SimulateTouch(new Vector2(sp.x, sp.y));
+		Vector2 at = sp;
+		Input.SimulateTouch(new[] { at, at });
 		Say("tapped " + name + " at " + Mathf.RoundToInt(sp.x) + "," + Mathf.RoundToInt(sp.y));
 		Frames(4);
 	}
@@ -403,6 +451,8 @@ public static class CityHost {
 			return;
 		}
 		Say("city " + Player.cityLvl + " " + City.cityNames[Player.cityLvl - 1]);
+		Vector3 at = TouchCamera.LookingAtXZ();
+		Say("  view: looking at " + Mathf.RoundToInt(at.x) + "," + Mathf.RoundToInt(at.z) + ", zoom " + Mathf.RoundToInt(Camera.main.orthographicSize));
 		foreach (Lot l in city.lots.OrderBy(l => l.name)) {
 			string b = l.IsEmpty() ? "empty" : (string)l.buildingInfo["name"];
 			if (l.isBuilding()) {

@@ -126,6 +126,8 @@ public class BokehCanvas : MonoBehaviour {
 
 		if(Input.GetKeyDown(KeyCode.Escape)) {
 			HandleDoneButton();
+			// The canvas is hidden now, with its rotate text.
+			return;
 		}
 
         rotateGO.GetComponentInChildren<TextMeshProUGUI>().text = Mathf.RoundToInt(Camera.main.transform.eulerAngles.x).ToString();

@@ -56,6 +56,9 @@ public class GameState : MonoBehaviour {
 		Instantiate(Resources.Load("Prefabs/city" + Player.cityLvl));
 		if (Player.tutStep == 0) {
 			Hud.ShowCurrentTutStep();
+		} else {
+			// No tip opens: the HUD buttons are set as a closing menu sets them.
+			Hud.instance.HideButtons(false);
 		}
 	}
 }

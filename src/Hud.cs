@@ -242,9 +242,9 @@ public class Hud : MonoBehaviour
 
 		++fCount;
 		if (DateTime.Now.Ticks - lastFrameCalc >= TimeSpan.TicksPerSecond) {
-			// Frames are scaled by elapsed ticks over one second, in long arithmetic, so the
-			// result is truncated to a whole number.
-			Hud.avgFPS = fCount * (DateTime.Now.Ticks - lastFrameCalc) / TimeSpan.TicksPerSecond;
+			// Frames are divided by the elapsed seconds (ticks over one second), in long
+			// arithmetic, so the result is truncated to a whole number.
+			Hud.avgFPS = fCount * TimeSpan.TicksPerSecond / (DateTime.Now.Ticks - lastFrameCalc);
 			fpsText.text = Mathf.RoundToInt(avgFPS) + " FPS";
 			lastFrameCalc = DateTime.Now.Ticks;
 			fCount = 0;
@@ -545,8 +545,12 @@ public class Hud : MonoBehaviour
 	{
 		if (instance.showingMenu != null) {
 			// The tutorial replaces whatever menu is open instead of being blocked by it. A cached
-			// menu destroyed here stays in menuCache as a destroyed object.
-			DestroyImmediate(instance.showingMenu);
+			// menu is only hidden, as its own close does, so it opens again later.
+			if (instance.menuCache.ContainsValue(instance.showingMenu)) {
+				instance.showingMenu.SetActive(false);
+			} else {
+				DestroyImmediate(instance.showingMenu);
+			}
 		}
 
 		GameObject tMenu = instance.showingMenu = Instantiate(Resources.Load("Prefabs/TutFocus")) as GameObject;

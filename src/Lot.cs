@@ -102,6 +102,8 @@ public class Lot : MonoBehaviour {
 			// new type from here on.
 			type = toBuild["type"]; // NBSync -> SaveState
 			toBuild = null;
+			// The rate cached while under construction is worked out again.
+			lll = 0;
 			Hud.instance.UpdatePop(); // NBSO
 
 			// fancy coin count float

@@ -2,21 +2,78 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// On the main camera: where its view centre meets the ground, recentring on a ground point,
-/// and screenshots. Drag and zoom are not served, so there is no glide or held touch to clear.
+/// On the main camera: a one-finger drag slides the view (the ground under the finger stays under
+/// it) and leaves a glide; a two-finger pinch zooms. Also where the view centre meets the ground,
+/// recentring on a ground point, and screenshots. City keeps the view inside its scroll box.
 /// </summary>
 public class TouchCamera : MonoBehaviour {
 
 	public static TouchCamera instance;
+
+	// Zoom limits (orthographic size): in to half of the first city's start, out past 500.
+	private static float minZoom = 65, maxZoom = 800;
+	// Share of the glide speed kept after a second.
+	private static float glideKeep = .05f;
+
+	private Vector3 velocity;
+	// The touch in progress was dropped; the next one counts.
+	private bool dropTouch;
 
 	void Awake() {
 		instance = this;
 	}
 
 	public static void ClearVelocities() {
+		if (instance != null) {
+			instance.velocity = Vector3.zero;
+		}
 	}
 
 	public void ClearTouches() {
+		dropTouch = Input.touchCount > 0;
+	}
+
+	void Update() {
+		float dt = Time.deltaTime;
+		if (Input.touchCount == 0) {
+			dropTouch = false;
+			if (velocity.sqrMagnitude > 1) {
+				transform.position += velocity * dt;
+				velocity *= Mathf.Pow(glideKeep, dt);
+			}
+			return;
+		}
+		Touch t0 = Input.GetTouch(0);
+		if (t0.phase == TouchPhase.Began) {
+			velocity = Vector3.zero;
+			// A touch that starts on the UI is the UI's.
+			dropTouch = dropTouch || Hud.IsPointerOverUI();
+		}
+		if (dropTouch || dt <= 0) {
+			return;
+		}
+		if (Input.touchCount == 1) {
+			if (t0.phase == TouchPhase.Moved) {
+				Vector3 move = GroundAt(t0.position - t0.deltaPosition) - GroundAt(t0.position);
+				transform.position += move;
+				velocity = move / dt;
+			}
+		} else {
+			Touch t1 = Input.GetTouch(1);
+			float was = ((t0.position - t0.deltaPosition) - (t1.position - t1.deltaPosition)).magnitude;
+			float now = (t0.position - t1.position).magnitude;
+			if (was > 0 && now > 0) {
+				Camera cam = GetComponent<Camera>();
+				cam.orthographicSize = Mathf.Clamp(cam.orthographicSize * was / now, minZoom, maxZoom);
+			}
+			velocity = Vector3.zero;
+		}
+	}
+
+	// The ground point (y = 0) seen at that screen point.
+	Vector3 GroundAt(Vector2 screen) {
+		Ray r = GetComponent<Camera>().ScreenPointToRay(screen);
+		return r.origin - r.direction * (r.origin.y / r.direction.y);
 	}
 
 	// Where the ray through the view centre meets y = 0.

@@ -83,23 +83,23 @@ public class Jobs : Play {
 	[Fact]
 	public void J03_Build() {
 		Start("{tutStep:-1}");
-		Do("press BuildButtonTapped");
+		Do("press OnButtonDown");
 		Assert.StartsWith("Buy Land|", Dlg());
 		// boff0 x2: constructions take the shortest time, a second.
 		Start("{tutStep:-1,upgrades:{boff0:2}}", "lot-s1 3 32x009 - 10", "lot-s2 4 32x006 - 100");
-		Do("press BuildButtonTapped");
+		Do("press OnButtonDown");
 		Lot s2 = L("lot-s2");
 		Assert.Equal(5, s2.lotLvl);
 		Assert.True(s2.isBuilding());
 		Assert.Equal(3, L("lot-s1").lotLvl);
 		// One construction at a time in the first city.
-		Assert.Contains("the button is disabled", Do("press BuildButtonTapped"));
+		Assert.Contains("the button is disabled", Do("press OnButtonDown"));
 		Assert.Contains("Build: 0", Do("show"));
 		Do("wait 1.8");
 		Assert.False(s2.isBuilding());
 		Assert.Equal(-1, s2.building.transform.localPosition.y);
 		Assert.Contains("Build: 1", Do("show"));
-		Do("press BuildButtonTapped");
+		Do("press OnButtonDown");
 		Assert.Equal(4, L("lot-s1").lotLvl);
 	}
 
@@ -202,14 +202,17 @@ public class Jobs : Play {
 		GameObject plane = BuyFirst("lot-airport", c => c.airPlanes);
 		Assert.Equal(1, City.planesUnlocked);
 		Assert.InRange(1e6 - Player.coins, 570025 - 2000, 570025);
+		// Tapped just after a menu closes, flying across the view: the touch lands where it is by then.
+		Do("press MenuButtonTapped", "key Escape");
 		ToViewCentre(plane);
+		plane.transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, -1));
 		TapPickup(plane, plane.GetComponent<Airplane>().HasCoin, 15, 10);
 	}
 
 	[Fact]
 	public void J11_Missions() {
 		Start("{tutStep:-1,mission:0,missionProg:4}", "lot-s1 3 32x009");
-		Do("press BuildButtonTapped");
+		Do("press OnButtonDown");
 		Assert.True(MissionDefs.IsMissionComplete());
 		Assert.Contains("Progress: 5 / 5", Do("press MissionsButtonTapped", "show"));
 		Do("press ClaimTapped");
@@ -312,13 +315,13 @@ public class Jobs : Play {
 		Start("{tutStep:-1}");
 		Do("press MenuButtonTapped");
 		Assert.Equal("MainMenu", Menu());
-		Do("press HandleMusicBtn", "press HandleSFXBtn", "press HandleVideoBtn", "press HandleNoteBtn", "press HandleImmersiveBtn", "press HandleShadowsBtn", "press GamesTapped", "press SocialTapped");
+		string o = Do("press HandleMusicBtn", "press HandleSFXBtn", "press HandleVideoBtn", "press HandleNoteBtn", "press HandleImmersiveBtn", "press HandleShadowsBtn", "press GamesTapped", "press SocialTapped");
 		Assert.True(NBSoundManager.isMusicMuted && NBSoundManager.isSFXMuted && NBAdManager.adsDisabled && NBNotificationManager.notesDisabled);
 		Assert.False(Screen.fullScreen);
 		Assert.Equal(1, PlayerPrefs.GetInt("immersiveDisabled"));
 		Assert.Equal(1, PlayerPrefs.GetInt("shadowsDisabled"));
 		Assert.Equal(LightShadows.None, GameObject.Find("Sun").GetComponent<Light>().shadows);
-		Assert.Single(Application.openedURLs);
+		Assert.Contains("[opened] " + Assert.Single(Application.openedURLs), o);
 		Assert.Contains("Social: achievements", File.ReadAllText(Path("player.log")));
 		Do("press HandleMusicBtn");
 		Assert.False(NBSoundManager.isMusicMuted);
@@ -381,7 +384,7 @@ public class Jobs : Play {
 		Assert.Equal("TutFocus", Menu());
 		Do("press CloseTapped", "press HandleTutorialButton");
 		Assert.Equal("TutFocus", Menu());
-		Do("press CloseTapped", "press BuildButtonTapped", "wait 1.8", "press BuildButtonTapped", "wait 1.8");
+		Do("press CloseTapped", "press OnButtonDown", "wait 1.8", "press OnButtonDown", "wait 1.8");
 		Assert.Equal(3, Player.tutStep);
 		Do("press CloseTapped", "tap lot-cityhall", "press HandleUpgradeButton 0", "press CloseTapped");
 		Assert.Equal(4, Player.tutStep);
@@ -414,6 +417,12 @@ public class Jobs : Play {
 	[Fact]
 	public void J21_PauseResume() {
 		Start("{tutStep:-1}", "lot-s1 5 32x009");
+		// The HUD's frame rate is worked out once a second: just after, most of a second goes by.
+		Hud.avgFPS = 0;
+		while (Hud.avgFPS == 0) {
+			Do("wait 0.1");
+		}
+		Do("wait 0.7");
 		Do("pause");
 		string save = PlayerPrefs.GetString("save");
 		Assert.Equal(Player.coins, (double)Newtonsoft.Json.Linq.JObject.Parse(save)["coins"]);
@@ -423,6 +432,8 @@ public class Jobs : Play {
 		System.Threading.Thread.Sleep(2100);
 		Do("resume");
 		Assert.Empty(NBNotificationManager.scheduled);
+		// Its frames over the time they took, the pause included.
+		Assert.InRange(Hud.avgFPS, 1, 15);
 		// Two seconds away pay 10% of their earnings; frames add a little.
 		Assert.InRange(Player.coins - coins, Player.earnRate * .2 + .01, Player.earnRate * .6);
 	}
@@ -437,6 +448,10 @@ public class Jobs : Play {
 		Assert.StartsWith("Code Registered|", Dlg());
 		Do("dialog 1");
 		Assert.Equal("ABCD1234", NBSync.playerID);
+		// Pulled on resume: the main scene loads again with it, and it is what the game saves.
+		Do("pause", "resume", "wait 0.3");
+		Assert.Equal(777, Player.coins);
+		Do("quit");
 		Start();
 		Assert.Equal(777, Player.coins);
 	}
@@ -448,7 +463,9 @@ public class Jobs : Play {
 		Lot s1 = L("lot-s1");
 		string fab = (string)s1.buildingInfo["fab"];
 		int lvl = s1.lotLvl;
-		Assert.Contains("saved", Do("quit"));
+		Assert.Contains("bye", Do("quit"));
+		// Leaving the app pauses it: the game saves and pushes to the cloud.
+		Assert.True(File.Exists(Path("server/saves/" + NBSync.playerID + ".json")));
 		double coins = Player.coins;
 		Start();
 		Assert.Equal(lvl, L("lot-s1").lotLvl);
@@ -462,6 +479,8 @@ public class Jobs : Play {
 	[Fact]
 	public void J24_Escape() {
 		Start("{tutStep:-1}");
+		Do("press BokehButtonTapped", "key Escape");
+		Assert.True(Hud.instance.gameObject.activeSelf);
 		Do("press MenuButtonTapped", "key Escape");
 		Assert.Null(Menu());
 		Do("press BuxButtonTapped", "key Escape");
@@ -477,7 +496,7 @@ public class Jobs : Play {
 	public void J25_DoubleTimeDemoAndBuilderBots() {
 		// Six lots built, two empty: a build offers the free demo.
 		Start("{tutStep:-1,upgrades:{boff0:5}}", AllLots(1, 3).Take(6).ToArray());
-		Do("press BuildButtonTapped");
+		Do("press OnButtonDown");
 		Assert.StartsWith("Double Time Demo|", Dlg());
 		Do("dialog 1");
 		Assert.InRange(Player.boostLeft, 590, 600);
@@ -489,5 +508,30 @@ public class Jobs : Play {
 		Assert.True(Hud.instance.autoBarBGGO.activeSelf);
 		Do("wait 3");
 		Assert.Equal(5, L("lot-s1").lotLvl);
+	}
+
+	[Fact]
+	public void J26_Camera() {
+		Start("{tutStep:-1}");
+		// A touch that moves less than minDrag is a tap; further, it drags the view and opens nothing.
+		TouchCamera.CenterOn(L("lot-s1").transform.position);
+		Do("drag 10 0");
+		Assert.Equal("Building Focus", Menu());
+		Do("key Escape");
+		Vector3 at = TouchCamera.LookingAtXZ();
+		Do("drag 30 0");
+		Assert.Null(Menu());
+		Assert.InRange((TouchCamera.LookingAtXZ() - at).magnitude, 4, 40);
+		// Dragged far, the view stops at the scroll box.
+		Do("drag 0 -900", "drag 0 -900", "wait 1");
+		Vector3 max = City.instance.maxScroll;
+		Near(max.x, TouchCamera.LookingAtXZ().x, 1e-3);
+		Near(max.z, TouchCamera.LookingAtXZ().z, 1e-3);
+		// A pinch zooms out past 500 (no shadows there) and in to its limit.
+		Do("pinch 0.25", "wait 0.1");
+		Near(520, Camera.main.orthographicSize);
+		Assert.Equal(LightShadows.None, GameObject.Find("Sun").GetComponent<Light>().shadows);
+		Do("pinch 100");
+		Assert.Equal(65, Camera.main.orthographicSize);
 	}
 }

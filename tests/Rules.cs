@@ -26,7 +26,7 @@ public class Rules : Play {
 	[Fact]
 	public void LotEarnings() {
 		// 7 owned units: residential 5/7 earns x0.8 (Very Low demand), the others 1/7 x1.1 (High).
-		Start("{tutStep:-1,upgrades:{rtax0:2,btax0:1,stax0:1,ltax0:1,ltax1:1}}",
+		Start("{tutStep:-1,upgrades:{rtax0:2,btax0:1,stax0:1,ltax0:1,ltax1:1,boff0:2}}",
 			"lot-s1 3 32x009 Residential 10", "lot-s2 4 32x006 Business 10", "lot-s3 2 32x010 Service 100", "lot-l1 3 64x012 Residential 10");
 		double all = 1.1;
 		Near((15 + Pow(3, 1.85)) * 1.3 * .8 * all, L("lot-s1").EarningsForSeconds(1));
@@ -36,9 +36,28 @@ public class Rules : Play {
 		Assert.Equal(0, L("lot-s4").EarningsForSeconds(1));
 		Assert.Equal(0, L("lot-power").EarningsForSeconds(1));
 		// Under construction the new level earns 5 a level less.
-		Do("press BuildButtonTapped");
+		Do("press OnButtonDown");
 		Assert.True(L("lot-s3").isBuilding());
 		Near((10 + Pow(3, 1.85)) * 2.5 * 1.1 * all, L("lot-s3").EarningsForSeconds(1));
+		// Built (in a second), it earns the full rate.
+		Do("wait 1.5");
+		Assert.False(L("lot-s3").isBuilding());
+		Near((15 + Pow(3, 1.85)) * 2.5 * 1.1 * all, L("lot-s3").EarningsForSeconds(1));
+	}
+
+	[Fact]
+	public void TutorialTipOverMenus() {
+		// A saved game in the tutorial starts with the tutorial button.
+		Start("{tutStep:1}", "lot-s1 2 32x009");
+		Assert.Contains("HandleTutorialButton", Do("show"));
+		// A building rises under the Car List: the tip replaces it, and the list opens again later.
+		Do("tap lot-parking");
+		L("lot-s1").building.transform.localPosition = new Vector3(0, -10, 0);
+		Do("wait 0.5");
+		Assert.Equal(2, Player.tutStep);
+		Assert.Equal("TutFocus", Menu());
+		Do("press CloseTapped", "tap lot-parking");
+		Assert.Equal("Car List", Menu());
 	}
 
 	// Lots as "s1 R,l2 B": owned (level 2) in that zone.
@@ -149,7 +168,7 @@ public class Rules : Play {
 	public void EveryLotKeySavedAndLoaded() {
 		Start("{tutStep:-1,upgrades:{boff0:5}}", "lot-s1 2 32x009 - 10", "lot-s2 3 32x006");
 		// s2 (oldest) starts building; the rest is set as a save could hold it.
-		Do("press BuildButtonTapped");
+		Do("press OnButtonDown");
 		Lot s1 = L("lot-s1"), s2 = L("lot-s2"), power = L("lot-power");
 		string building = (string)s2.buildingInfo["fab"];
 		Assert.True(s2.isBuilding());

@@ -47,7 +47,10 @@ namespace UnityEngine {
 			if (!Dead(obj) && !Engine.pending.Contains(obj)) Engine.pending.Add(obj);
 		}
 		public static void DestroyImmediate(Object obj) { Engine.Kill(obj); }
-		public static void DontDestroyOnLoad(Object target) {}
+		public static void DontDestroyOnLoad(Object target) {
+			GameObject g = target as GameObject ?? (target as Component)?.go;
+			if (g is not null) g.keep = true;
+		}
 		public static T[] FindObjectsOfType<T>() where T : Object {
 			List<GameObject> live = Engine.scene.Where(g => g.activeInHierarchy).ToList();
 			if (typeof(T) == typeof(GameObject)) return live.Cast<T>().ToArray();
@@ -58,7 +61,7 @@ namespace UnityEngine {
 
 	public sealed class GameObject : Object {
 		[NonSerialized] internal List<Component> comps = new List<Component>();
-		[NonSerialized] internal bool self = true, asset;
+		[NonSerialized] internal bool self = true, asset, keep;
 		public string tag = "Untagged";
 		public int layer;
 
@@ -354,11 +357,19 @@ namespace UnityEngine {
 		}
 	}
 
-	// What the start (host) drives: frames, pause, reset.
+	// What the start (host) drives: frames, pause, reset, and the building of the main scene.
 	public static class EngineHost {
 		public static readonly List<Exception> exceptions = new List<Exception>();
+		public static Action buildScene;
+		internal static bool loadScene;
 
 		public static void Frame(float seconds) {
+			if (loadScene) {
+				// A scene load: all but the objects kept on load go, and the main scene is built anew.
+				loadScene = false;
+				foreach (GameObject g in Engine.scene.ToArray()) if (g.transform.par is null && !g.keep) Engine.Kill(g);
+				buildScene();
+			}
 			Time.Advance(seconds);
 			Input.BeginFrame();
 			for (bool again = true; again;) {
@@ -383,6 +394,7 @@ namespace UnityEngine {
 			}
 			Engine.scene.Clear();
 			Engine.pending.Clear();
+			loadScene = false;
 			Input.Clear();
 			Time.Reset();
 			Camera.cached = null;
@@ -392,5 +404,12 @@ namespace UnityEngine {
 			UnityEngine.EventSystems.EventSystem.current = null;
 			exceptions.Clear();
 		}
+	}
+}
+
+namespace UnityEngine.SceneManagement {
+	public static class SceneManager {
+		// Loads at the next frame, as the engine does.
+		public static void LoadScene(int sceneBuildIndex) { EngineHost.loadScene = true; }
 	}
 }

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json;
 
 namespace UnityEngine {
@@ -14,9 +15,10 @@ namespace UnityEngine {
 	}
 	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
 
-	// Set by the start: a simulated tap lasts two frames (Began, then Ended); the mouse follows it.
+	// Set by the start: each simulated finger follows its path, one position a frame (Began, Moved,
+	// then Ended at the last); the mouse follows the first finger.
 	public static class Input {
-		static readonly Queue<Vector2> taps = new Queue<Vector2>();
+		static readonly Queue<Touch[]> frames = new Queue<Touch[]>();
 		static readonly HashSet<KeyCode> next = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 		static Touch[] cur = new Touch[0];
 
@@ -27,26 +29,32 @@ namespace UnityEngine {
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		static bool Phase(int button, TouchPhase p) { return button == 0 && cur.Length > 0 && cur[0].phase == p; }
 		public static bool GetMouseButtonDown(int button) { return Phase(button, TouchPhase.Began); }
-		public static bool GetMouseButton(int button) { return Phase(button, TouchPhase.Began); }
+		public static bool GetMouseButton(int button) { return button == 0 && cur.Length > 0 && cur[0].phase != TouchPhase.Ended; }
 		public static bool GetMouseButtonUp(int button) { return Phase(button, TouchPhase.Ended); }
 
-		public static void SimulateTouch(Vector2 screenPos) { taps.Enqueue(screenPos); }
+		// A tap is a path of two frames at one point.
+		public static void SimulateTouch(params Vector2[][] fingers) {
+			for (int i = 0; fingers.Any(f => i < f.Length); i++) {
+				List<Touch> t = new List<Touch>();
+				for (int f = 0; f < fingers.Length; f++) {
+					Vector2[] p = fingers[f];
+					if (i >= p.Length) continue;
+					TouchPhase ph = i == 0 ? TouchPhase.Began : i == p.Length - 1 ? TouchPhase.Ended : TouchPhase.Moved;
+					t.Add(new Touch { fingerId = f, tapCount = 1, position = p[i], deltaPosition = i > 0 ? p[i] - p[i - 1] : Vector2.zero, phase = ph });
+				}
+				frames.Enqueue(t.ToArray());
+			}
+		}
 		public static void SimulateKeyDown(KeyCode k) { next.Add(k); }
 
 		internal static void BeginFrame() {
 			down.UnionWith(next);
 			next.Clear();
-			if (cur.Length == 0 && taps.Count > 0) {
-				cur = new[] { new Touch { position = taps.Dequeue(), phase = TouchPhase.Began, tapCount = 1 } };
-				mousePosition = cur[0].position;
-			}
+			cur = frames.Count > 0 ? frames.Dequeue() : new Touch[0];
+			if (cur.Length > 0) mousePosition = cur[0].position;
 		}
-		internal static void EndFrame() {
-			down.Clear();
-			if (cur.Length > 0 && cur[0].phase == TouchPhase.Began) cur[0].phase = TouchPhase.Ended;
-			else cur = new Touch[0];
-		}
-		internal static void Clear() { taps.Clear(); next.Clear(); down.Clear(); cur = new Touch[0]; mousePosition = Vector3.zero; }
+		internal static void EndFrame() { down.Clear(); }
+		internal static void Clear() { frames.Clear(); next.Clear(); down.Clear(); cur = new Touch[0]; mousePosition = Vector3.zero; }
 	}
 
 	public static class Time {
@@ -89,7 +97,7 @@ namespace UnityEngine {
 		public static int targetFrameRate = -1;
 		public static bool quitRequested;
 		public static List<string> openedURLs = new List<string>();
-		public static void OpenURL(string url) { openedURLs.Add(url); }
+		public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("Application.OpenURL: " + url); }
 		public static void Quit() { quitRequested = true; }
 
 		static string dataPath, made;

@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public static class NBSync {
 	// A file in the server folder (made when missing).
@@ -49,7 +50,8 @@ public static class NBSync {
 		Debug.Log("NBSync: pushed save of " + id);
 	}
 
-	// Pulls the server save into PlayerPrefs "save" only when it changed since this device's last sync.
+	// Pulls the server save into PlayerPrefs "save" only when it changed since this device's last sync;
+	// pulled while the game runs (not as it starts), the main scene loads again to run it.
 	public static void getSaveIfNeeded() {
 		JObject d = Device();
 		string id = (string)d["id"], p = SavePath(id);
@@ -58,7 +60,10 @@ public static class NBSync {
 		}
 		PlayerPrefs.SetString("save", File.ReadAllText(p));
 		SetDevice(id, File.GetLastWriteTimeUtc(p).Ticks);
-		Debug.Log("NBSync: pulled save of " + id + "; it loads on the next start");
+		Debug.Log("NBSync: pulled save of " + id);
+		if (Time.time > 0) {
+			SceneManager.LoadScene(0);
+		}
 	}
 
 	// Links this device to the player whose id is the code, when the server holds that player's save.
@@ -73,7 +78,7 @@ public static class NBSync {
 		} else {
 			// Sync 0: the server save is newer, so the next start pulls it.
 			SetDevice(id, 0);
-			msg = "This device now uses player ID " + id + ". Its saved game loads on the next start.";
+			msg = "This device now uses player ID " + id + ". Its saved game loads when the game next starts or resumes.";
 		}
 		Debug.Log("NBSync.registerCode(" + code + "): " + msg);
 		if (callback != null) {
