@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A road junction marker (tag "carpoint", with a BoxCollider for the cars' rays): the exits a car
-/// may take here, and the pitch given to cars leaving it.
+/// A road junction marker (tag "carpoint"; the city gives it a BoxCollider for the cars' rays): the
+/// exits a car may take here (at least one), and the pitch given to cars leaving it.
 /// </summary>
 public class CarPoint : MonoBehaviour {
 
@@ -12,12 +12,6 @@ public class CarPoint : MonoBehaviour {
 	public bool north, south, east, west;
 	public float pitch;
 
-	void Awake() {
-		if (GetComponent<BoxCollider>() == null) {
-			gameObject.AddComponent<BoxCollider>();
-		}
-	}
-
 	// One allowed exit at random.
 	public Direction GetTurn() {
 		List<Direction> d = new List<Direction>();
@@ -25,7 +19,7 @@ public class CarPoint : MonoBehaviour {
 		if (south) d.Add(Direction.South);
 		if (east) d.Add(Direction.East);
 		if (west) d.Add(Direction.West);
-		return d.Count == 0 ? Direction.North : d[RXRandom.Range(0, d.Count)];
+		return d[RXRandom.Range(0, d.Count)];
 	}
 
 	// The way a car leaving by dir travels (cars face away from it: see Car.Update).

@@ -496,7 +496,7 @@ public class City : MonoBehaviour {
 		// with 10 large and 20 small lots, 10 * 4000 + 20 * 1000 = 60000.
 		popLimits [Player.cityLvl - 1] = ((numLarge * popPerLargeLot) + (numSmall * popPerSmallLot));
 
-		MissionDefs.FindCurMission (null);
+		MissionDefs.FindCurMission ();
 		if (loadLots != null) {
 			// Saved lots are applied only once, then cleared so a later scene load does not apply
 			// them again.

@@ -40,13 +40,8 @@ public static class MissionDefs {
 		return m == null ? MissionType.None : (MissionType)m["type"];
 	}
 
-	// Makes m the current mission (null keeps it) and lights the button if it is already done.
-	public static void FindCurMission(DSO m) {
-		int i = missions.IndexOf(m);
-		if (i >= 0 && i != curMission) {
-			curMission = i;
-			curMissionProg = 0;
-		}
+	// Lights the button if the current mission is already done.
+	public static void FindCurMission() {
 		Attract(IsMissionComplete());
 	}
 

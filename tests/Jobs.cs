@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test per job of the start (GAPS.md "Jobs"), played through its commands.
+// One test per job of the start (README.md "Jobs"), played through its commands.
 public class Jobs : Play {
 
 	static string Ago(double minutes) {
@@ -136,10 +136,15 @@ public class Jobs : Play {
 		Do("key Escape");
 		Assert.Contains("up to 15 min", Do("tap lot-bank", "show"));
 		double coins = Player.coins;
+		// With no bank building past level 2 (for this upgrade only), none is left to build next.
+		DSO bank = BuildingDefs.infoWithFab("32x022");
+		bank["lvl"] = "1-2";
 		Do("press UpgradeTapped");
+		bank["lvl"] = "1-100";
 		Assert.Equal(2, L("lot-bank").lotLvl);
 		Assert.InRange(coins - Player.coins, 31622 - 500, 31623);
 		Assert.Contains("up to 30 min", Do("show"));
+		Assert.Contains("the button is disabled", Do("press UpgradeTapped"));
 		Do("press InvestTapped", "wait 1");
 		Assert.InRange(City.bankEarn, Player.earnRate * .2, Player.earnRate * .4);
 		Do("press CollectTapped");
@@ -161,7 +166,10 @@ public class Jobs : Play {
 	[Fact]
 	public void J07_Upgrades() {
 		Start("{tutStep:-1,coins:1e6,bux:100}");
-		Assert.Contains("Title: Property Tax; Desc: Building earning increased by 10%; Count: 0/50", Do("press UpgradesButtonTapped", "show"));
+		string o = Do("press UpgradesButtonTapped", "show");
+		Assert.Contains("Title: Property Tax; Desc: Building earning increased by 10%; Count: 0/50", o);
+		// City 1 lists tier 1 only.
+		Assert.DoesNotContain("Housing Tax", o);
 		double coins = Player.coins;
 		Do("press HandleUpgradeButton 0");
 		Assert.Equal(1, UpgradeDefs.uCounts["ltax0"]);
@@ -198,12 +206,18 @@ public class Jobs : Play {
 
 	[Fact]
 	public void J10_Planes() {
-		Start("{tutStep:-1,coins:1e6}", AllLots(1, 5));
+		// pgift0 x2: a coin pays twice 15 seconds of earnings.
+		Start("{tutStep:-1,coins:1e6,upgrades:{pgift0:2}}", AllLots(1, 5));
 		GameObject plane = BuyFirst("lot-airport", c => c.airPlanes);
 		Assert.Equal(1, City.planesUnlocked);
 		Assert.InRange(1e6 - Player.coins, 570025 - 2000, 570025);
 		ToViewCentre(plane);
-		TapPickup(plane, plane.GetComponent<Airplane>().HasCoin, 15, 10);
+		TapPickup(plane, plane.GetComponent<Airplane>().HasCoin, 30, 10);
+		// Past the scroll box it starts again from an edge, with a new pickup.
+		plane.transform.position += Vector3.right * 1e4f;
+		Do("wait 0.1");
+		ToViewCentre(plane);
+		TapPickup(plane, plane.GetComponent<Airplane>().HasCoin, 30, 10);
 	}
 
 	[Fact]
@@ -211,6 +225,8 @@ public class Jobs : Play {
 		Start("{tutStep:-1,mission:0,missionProg:4}", "lot-s1 3 32x009");
 		Do("press BuildButtonTapped");
 		Assert.True(MissionDefs.IsMissionComplete());
+		// The mission button pulses.
+		Assert.NotEqual(Vector3.one, Hud.instance.missionButton.transform.localScale);
 		Assert.Contains("Progress: 5 / 5", Do("press MissionsButtonTapped", "show"));
 		Do("press ClaimTapped");
 		Assert.Equal(5, Player.bux);
@@ -443,7 +459,8 @@ public class Jobs : Play {
 
 	[Fact]
 	public void J23_SaveAndLoad() {
-		Start("{tutStep:-1,coins:5000,bux:7}");
+		Start("{tutStep:-1,coins:5000,bux:7,keys:3,keysSpent:1,pig:4,boostLeft:100,cityLvl:2,completions:2,buildings:{'64x017':1},"
+			+ "cars:1,planes:1,boats:1,bankEarn:1,mission:4,missionProg:1}");
 		Do("tap lot-s1", "press BuyTapped", "press UpgradesButtonTapped", "press HandleUpgradeButton 0", "key Escape");
 		Lot s1 = L("lot-s1");
 		string fab = (string)s1.buildingInfo["fab"];
@@ -457,6 +474,11 @@ public class Jobs : Play {
 		Assert.Equal(7, Player.bux);
 		Assert.Equal(-1, Player.tutStep);
 		Assert.Equal(.1, UpgradeDefs.GetVar(UpgradeVar.AllLotMult), 6);
+		// The rest as saved (the tier 1 upgrade added 1 to pig); boost and investment run on.
+		Assert.Equal(new double[] { 3, 1, 5, 2, 2, 1, 1, 1, 1, 4, 1 }, new double[] { Player.keys, Player.keysSpent, Player.pig, Player.cityLvl, Player.completions,
+			Player.buildings["64x017"], City.carsUnlocked, City.planesUnlocked, City.boatsUnlocked, MissionDefs.curMission, MissionDefs.curMissionProg });
+		Assert.InRange(Player.boostLeft, 50, 100);
+		Assert.True(City.bankEarn >= 1);
 	}
 
 	[Fact]

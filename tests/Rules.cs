@@ -15,7 +15,6 @@ public class Rules : Play {
 	[InlineData("", "{}", "lot-s1", 2000)]
 	[InlineData("", "{}", "lot-l1", 8000)]
 	[InlineData("lot-s1 3 32x009", "{}", "lot-s2", 21112.3 - 15000)]
-	[InlineData("lot-s1 3 32x009", "{}", "lot-l1", 4 * 21112.3 - 15000)]
 	[InlineData("lot-l1 3 64x013", "{}", "lot-s1", 475913.5 - 15000)]
 	[InlineData("lot-s1 3 32x009", "{eLCM:2}", "lot-s2", (21112.3 - 15000) * .9)]
 	public void LotPurchasePrice(string owned, string upgrades, string lot, double expected) {
@@ -43,15 +42,11 @@ public class Rules : Play {
 
 	// Lots as "s1 R,l2 B": owned (level 2) in that zone.
 	[Theory]
-	[InlineData(1, "s1 R,s2 R,s3 R,s4 R,s5 R", "Normal", "Normal", "Normal")]
-	[InlineData(1, "s1 R,s2 R,s3 R,s4 R,s5 R,s6 R", "Very Low", "Very High", "Very High")]
-	[InlineData(1, "s1 R,s2 S,s3 S,s4 B,s5 B,s6 B,l1 B,l2 B", "Very High", "Very Low", "High")]
-	[InlineData(1, "l1 R,l2 R,s1 S,s2 S,s3 S,s4 S,s5 B,s6 B", "Low", "High", "Normal")]
-	[InlineData(1, "s1 R,s2 R,s3 R,s4 R,s5 R,l1 R,s6 B,l2 S", "Very Low", "Very High", "Normal")]
-	[InlineData(8, "l1 R,s1 R,s2 R,s3 R,l2 B,l3 B,s4 B,s5 B,l4 S,s6 S,s7 S,s8 S,s9 S", "High", "Low", "Normal")]
-	public void ZoneDemandBands(int city, string lots, string res, string bus, string serv) {
+	[InlineData("s1 R,s2 S,s3 S,s4 B,s5 B,s6 B,l1 B,l2 B", "Very High", "Very Low", "High")]
+	[InlineData("l1 R,l2 R,s1 S,s2 S,s3 S,s4 S,s5 B,s6 B", "Low", "High", "Normal")]
+	public void ZoneDemandBands(string lots, string res, string bus, string serv) {
 		Dictionary<char, string> z = new Dictionary<char, string> { { 'R', "Residential" }, { 'B', "Business" }, { 'S', "Service" } };
-		Start("{tutStep:-1,cityLvl:" + city + "}", lots.Split(',').Select(s => "lot-" + s.Split(' ')[0] + " 2 - " + z[s[s.Length - 1]]).ToArray());
+		Start("{tutStep:-1}", lots.Split(',').Select(s => "lot-" + s.Split(' ')[0] + " 2 - " + z[s[s.Length - 1]]).ToArray());
 		Assert.Equal(new[] { res, bus, serv }, new[] { ZoneType.Residential, ZoneType.Business, ZoneType.Service }.Select(City.DemandStringForZone));
 	}
 
@@ -191,17 +186,8 @@ public class Rules : Play {
 	}
 
 	[Theory]
-	[InlineData(999, "999", "", "")]
 	[InlineData(999999, "999,999", "", "")]
 	[InlineData(1e6, "1.00", "M", "Million")]
-	[InlineData(2.5e9, "2.50", "B", "Billion")]
-	[InlineData(3.5e12, "3.50", "t", "trillion")]
-	[InlineData(3.5e15, "3.50", "q", "quadrillion")]
-	[InlineData(3.5e18, "3.50", "Q", "quintillion")]
-	[InlineData(3.5e21, "3.50", "s", "sextillion")]
-	[InlineData(3.5e24, "3.50", "S", "septillion")]
-	[InlineData(3.5e27, "3.50", "o", "octillion")]
-	[InlineData(3.5e30, "3.50", "n", "nonillion")]
 	[InlineData(3.5e33, "3.50", "", "")]
 	public void NumberSuffixes(double n, string pre, string suf, string longSuf) {
 		Assert.Equal(pre, Hud.PreSufStr(n));

@@ -17,7 +17,6 @@ namespace UnityEngine {
 		[NonSerialized] internal bool destroyed;
 		[NonSerialized] string _name = "";
 		public virtual string name { get { return _name; } set { _name = value; } }
-		public int GetInstanceID() { return id; }
 
 		static bool Dead(Object o) { return o is null || o.destroyed; }
 		public static bool operator ==(Object a, Object b) { bool x = Dead(a), y = Dead(b); return x || y ? x && y : ReferenceEquals(a, b); }
@@ -53,7 +52,6 @@ namespace UnityEngine {
 			if (typeof(T) == typeof(GameObject)) return live.Cast<T>().ToArray();
 			return live.SelectMany(g => g.comps).OfType<T>().ToArray();
 		}
-		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 	}
 
 	public sealed class GameObject : Object {
@@ -80,7 +78,6 @@ namespace UnityEngine {
 				return true;
 			}
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value) {
 			if (self == value) return;
@@ -160,7 +157,6 @@ namespace UnityEngine {
 		public override string name { get { return go.name; } set { go.name = value; } }
 		internal virtual void OnAdd() {}
 
-		public bool CompareTag(string t) { return go.tag == t; }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
@@ -208,10 +204,7 @@ namespace UnityEngine {
 		}
 
 		internal static void Sync(MonoBehaviour b) {
-			bool want = b.on && b.awoken && !b.destroyed && !b.go.asset && b.go.activeInHierarchy;
-			if (want == b.live) return;
-			b.live = want;
-			Send(b, want ? "OnEnable" : "OnDisable");
+			b.live = b.on && b.awoken && !b.destroyed && !b.go.asset && b.go.activeInHierarchy;
 		}
 
 		internal static void Wake(MonoBehaviour b) {
@@ -249,7 +242,6 @@ namespace UnityEngine {
 			if (o is null || o.destroyed) return;
 			if (o is Component c) {
 				if (c is Transform) throw new InvalidOperationException("Can't destroy Transform component");
-				if (c is MonoBehaviour b) { b.destroyed = true; Sync(b); if (b.awoken) Send(b, "OnDestroy"); }
 				c.destroyed = true;
 				c.go.comps.Remove(c);
 				return;
@@ -258,10 +250,7 @@ namespace UnityEngine {
 			Transform[] all = g.GetComponentsInChildren<Transform>(true);
 			foreach (Transform t in all) t.go.destroyed = true;
 			foreach (Transform t in all)
-				foreach (Component k in t.go.comps.ToArray()) {
-					if (k is MonoBehaviour b) { Sync(b); if (b.awoken) Send(b, "OnDestroy"); }
-					k.destroyed = true;
-				}
+				foreach (Component k in t.go.comps) k.destroyed = true;
 			if (g.transform.par is not null) g.transform.par.kids.Remove(g.transform);
 			scene.RemoveAll(x => x.destroyed);
 		}

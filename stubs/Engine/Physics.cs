@@ -88,12 +88,11 @@ namespace UnityEngine {
 	public static class LayerMask {
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "MoneyShot" };
 		public static int NameToLayer(string name) { return Array.IndexOf(names, name); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
 	}
 
 	public class Camera : Behaviour {
 		public bool orthographic;
-		public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = .3f, farClipPlane = 1000;
+		public float orthographicSize = 5;
 		internal static Camera cached;
 
 		static bool IsMain(Camera c) { return c != null && c.on && !c.go.asset && c.go.activeInHierarchy && c.go.tag == "MainCamera"; }
@@ -108,49 +107,37 @@ namespace UnityEngine {
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
 
-		float TanHalf() { return (float)Math.Tan(fieldOfView * .5f * Mathf.Deg2Rad); }
+		// Always orthographic (the start sets it so).
 		public Ray ViewportPointToRay(Vector3 v) {
 			Transform t = transform;
 			float sx = v.x * 2 - 1, sy = v.y * 2 - 1;
-			if (orthographic) return new Ray(t.position + t.right * (sx * orthographicSize * aspect) + t.up * (sy * orthographicSize), t.forward);
-			float th = TanHalf();
-			return new Ray(t.position, t.forward + t.right * (sx * th * aspect) + t.up * (sy * th));
+			return new Ray(t.position + t.right * (sx * orthographicSize * aspect) + t.up * (sy * orthographicSize), t.forward);
 		}
 		public Ray ScreenPointToRay(Vector3 p) { return ViewportPointToRay(new Vector3(p.x / pixelWidth, p.y / pixelHeight, 0)); }
 		public Vector3 WorldToViewportPoint(Vector3 w) {
 			Vector3 l = Quaternion.Inverse(transform.rotation) * (w - transform.position);
-			if (orthographic) return new Vector3(l.x / (2 * orthographicSize * aspect) + .5f, l.y / (2 * orthographicSize) + .5f, l.z);
-			float th = TanHalf();
-			return new Vector3(l.x / (l.z * th * aspect) * .5f + .5f, l.y / (l.z * th) * .5f + .5f, l.z);
+			return new Vector3(l.x / (2 * orthographicSize * aspect) + .5f, l.y / (2 * orthographicSize) + .5f, l.z);
 		}
 		public Vector3 WorldToScreenPoint(Vector3 w) {
 			Vector3 v = WorldToViewportPoint(w);
 			return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
 		}
-		public Vector3 ViewportToWorldPoint(Vector3 v) {
-			Ray r = ViewportPointToRay(v);
-			return r.origin + r.direction * (v.z / Vector3.Dot(r.direction, transform.forward));
-		}
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z)); }
 	}
 
 	public enum LightShadows { None, Hard, Soft }
 	public class Light : Behaviour {
 		public LightShadows shadows;
-		public float intensity = 1;
 		public Color color = Color.white;
 	}
 
 	public class Mesh : Object {
 		public Vector3[] vertices = new Vector3[0];
 		public Color[] colors = new Color[0];
-		public int[] triangles = new int[0];
 		public Bounds bounds { get { return Bounds.Of(vertices); } }
 		internal override Object CloneAsset() {
 			Mesh m = (Mesh)base.CloneAsset();
 			m.vertices = (Vector3[])vertices.Clone();
 			m.colors = (Color[])colors.Clone();
-			m.triangles = (int[])triangles.Clone();
 			return m;
 		}
 	}
@@ -192,13 +179,9 @@ namespace UnityEngine {
 
 	public class Sprite : Object {}
 
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 	public class Texture2D : Object {
 		public int width, height;
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) {}
-		public void ReadPixels(Rect source, int destX, int destY) {}
-		public void Apply() {}
 
 		// A real PNG (8-bit RGB) of blank black pixels: nothing is rendered here.
 		public byte[] EncodeToPNG() {

@@ -1,7 +1,6 @@
 // Stand-in for the engine: input, time, screen, application, player prefs and the debug log (device data under persistentDataPath).
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using Newtonsoft.Json;
 
@@ -50,22 +49,14 @@ namespace UnityEngine {
 	}
 
 	public static class Time {
-		static readonly Stopwatch clock = Stopwatch.StartNew();
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static int frameCount { get; private set; }
 		public static float timeScale = 1, fixedDeltaTime = .02f;
-		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
 		internal static void Advance(float seconds) {
-			unscaledDeltaTime = seconds;
 			deltaTime = seconds * timeScale;
 			time += deltaTime;
-			unscaledTime += seconds;
-			frameCount++;
 		}
-		internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = .02f; }
+		internal static void Reset() { deltaTime = time = 0; timeScale = 1; fixedDeltaTime = .02f; }
 	}
 
 	public static class Screen {
@@ -79,7 +70,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { Android = 11 }
 
 	public static class Application {
 		public static bool isEditor { get { return false; } }
@@ -129,17 +120,11 @@ namespace UnityEngine {
 		public static int GetInt(string key, int defaultValue = 0) {
 			return D.TryGetValue(key, out object v) && (v is long || v is int) ? Convert.ToInt32(v) : defaultValue;
 		}
-		public static float GetFloat(string key, float defaultValue = 0) {
-			return D.TryGetValue(key, out object v) && (v is double || v is float) ? Convert.ToSingle(v) : defaultValue;
-		}
 		public static string GetString(string key, string defaultValue = "") {
 			return D.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		}
 		public static void SetInt(string key, int value) { Put(key, value); }
-		public static void SetFloat(string key, float value) { Put(key, value); }
 		public static void SetString(string key, string value) { Put(key, value); }
-		public static void DeleteKey(string key) { if (D.Remove(key)) Save(); }
-		public static void DeleteAll() { D.Clear(); Save(); }
 		public static void Save() { string json = JsonConvert.SerializeObject(D); File.WriteAllText(file, json); }
 	}
 
@@ -160,7 +145,6 @@ namespace UnityEngine {
 			}
 		}
 		public static void Log(object message) { Write("", message); }
-		public static void LogWarning(object message) { Write("Warning: ", message); }
 		public static void LogError(object message) { Write("Error: ", message); }
 		public static void LogException(Exception e) { Write("Exception: ", e); }
 	}

@@ -1,6 +1,5 @@
 // Stand-in for the engine: Resources.Load reading view files (JSON) under Resources.Root, with blank placeholders for art.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -58,7 +57,6 @@ namespace UnityEngine {
 		static Object Blank(string path, string name) {
 			if (path.StartsWith("Sprites/")) return new Sprite { name = name };
 			if (path.StartsWith("Materials/")) return new Material { name = name };
-			if (path.StartsWith("Textures/")) return new Texture2D(64, 64) { name = name };
 			uint hash = 2166136261;
 			foreach (char c in name) hash = (hash ^ c) * 16777619;
 			float h = 6 + hash % 35;
@@ -75,7 +73,7 @@ namespace UnityEngine {
 			} finally { Engine.assetMode--; }
 		}
 
-		// One JSON object per GameObject: name, active, tag, layer, pos, rot, scale, components, children.
+		// One JSON object per GameObject: name, active, components, children.
 		static GameObject LoadView(string file, string forceName, string name) {
 			JObject j = JObject.Parse(File.ReadAllText(file));
 			List<(Component, JObject)> sets = new List<(Component, JObject)>();
@@ -96,11 +94,6 @@ namespace UnityEngine {
 			if (comps.Any(c => (string)c["type"] == "RectTransform")) g.AddComponent<RectTransform>();
 			if (parent is not null) g.transform.SetParent(parent, false);
 			if (j["active"] != null) g.self = (bool)j["active"];
-			if (j["tag"] != null) g.tag = (string)j["tag"];
-			if (j["layer"] != null) g.layer = (int)j["layer"];
-			if (j["pos"] != null) g.transform.localPosition = (Vector3)Conv(j["pos"], typeof(Vector3), null);
-			if (j["rot"] != null) g.transform.localRotation = (Quaternion)Conv(j["rot"], typeof(Quaternion), null);
-			if (j["scale"] != null) g.transform.localScale = (Vector3)Conv(j["scale"], typeof(Vector3), null);
 			foreach (JObject e in comps) {
 				Type t = FindType((string)e["type"]);
 				sets.Add((typeof(Transform).IsAssignableFrom(t) ? g.transform : g.AddComponent(t), e));
@@ -147,34 +140,17 @@ namespace UnityEngine {
 			if (v.Type == JTokenType.Null) return null;
 			if (t == typeof(Vector2)) { float[] a = Floats(v); return new Vector2(a[0], a[1]); }
 			if (t == typeof(Vector3)) { float[] a = Floats(v); return new Vector3(a[0], a[1], a.Length > 2 ? a[2] : 0); }
-			if (t == typeof(Quaternion)) return Quaternion.Euler((Vector3)Conv(v, typeof(Vector3), root));
-			if (t == typeof(Rect)) { float[] a = Floats(v); return new Rect(a[0], a[1], a[2], a[3]); }
 			if (t == typeof(Color)) {
-				if (v.Type != JTokenType.String) { float[] a = Floats(v); return new Color(a[0], a[1], a[2], a.Length > 3 ? a[3] : 1); }
 				string s = ((string)v).TrimStart('#');
 				Func<int, float> c = i => i + 2 <= s.Length ? int.Parse(s.Substring(i, 2), NumberStyles.HexNumber) / 255f : 1;
 				return new Color(c(0), c(2), c(4), c(6));
 			}
-			if (t.IsEnum) return v.Type == JTokenType.String ? Enum.Parse(t, (string)v) : Enum.ToObject(t, (int)v);
 			if (typeof(Object).IsAssignableFrom(t)) {
 				string s = (string)v;
 				Object o = s.StartsWith("res:") ? Load(s.Substring(4)) : s == "" ? root : root.transform.Find(s)?.go;
 				if (o == null) throw new Exception("view: no object at path '" + s + "' in " + root.name);
-				if (o is GameObject g) {
-					if (typeof(Component).IsAssignableFrom(t)) o = g.GetComponent(t) ?? throw new Exception("view: " + s + " has no " + t.Name);
-					else if (t == typeof(Mesh)) o = g.GetComponentInChildren<MeshFilter>(true).sharedMesh;
-				}
+				if (o is GameObject g && typeof(Component).IsAssignableFrom(t)) o = g.GetComponent(t) ?? throw new Exception("view: " + s + " has no " + t.Name);
 				return o;
-			}
-			if (t.IsArray) {
-				Array a = Array.CreateInstance(t.GetElementType(), v.Count());
-				for (int i = 0; i < a.Length; i++) a.SetValue(Conv(v[i], t.GetElementType(), root), i);
-				return a;
-			}
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) {
-				IList l = (IList)Activator.CreateInstance(t);
-				foreach (JToken x in v) l.Add(Conv(x, t.GetGenericArguments()[0], root));
-				return l;
 			}
 			return v.ToObject(t);
 		}

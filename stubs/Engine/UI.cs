@@ -1,26 +1,18 @@
 // Stand-in for the engine: UI data holders (nothing is drawn), events, text and image effects.
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events {
-	public delegate void UnityAction();
-
 	public class UnityEvent {
 		public string methodName;
 		internal Component owner;
-		readonly List<UnityAction> calls = new List<UnityAction>();
-		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void RemoveListener(UnityAction call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
 		internal UnityEvent Copy() { UnityEvent e = (UnityEvent)Activator.CreateInstance(GetType()); e.methodName = methodName; return e; }
 
 		// A view's "onClick": the public parameterless method of that name on the nearest component, self then parents.
 		public void Invoke() {
 			if (methodName != null) Persistent();
-			foreach (UnityAction a in calls.ToArray()) a();
 		}
 		void Persistent() {
 			for (Transform t = owner.transform; t is not null; t = t.parent)
@@ -96,7 +88,7 @@ namespace UnityEngine.UI {
 	}
 
 	public class LayoutElement : UIBehaviour {
-		public float preferredWidth = -1, preferredHeight = -1;
+		public float preferredHeight = -1;
 	}
 
 	public class VerticalLayoutGroup : UIBehaviour {
@@ -107,7 +99,6 @@ namespace UnityEngine.UI {
 namespace TMPro {
 	public class TMP_Text : UnityEngine.UI.Graphic {
 		public string text = "";
-		public float fontSize = 36;
 		public float alpha { get { return color.a; } set { color.a = value; } }
 	}
 	public class TextMeshProUGUI : TMP_Text {}
