@@ -9,7 +9,6 @@ using UnityEngine.Events;
 namespace UnityEngine {
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute {}
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute {}
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute {}
 
 	public class Object {
 		static int nextId;

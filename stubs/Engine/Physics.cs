@@ -61,7 +61,6 @@ namespace UnityEngine {
 	public struct RaycastHit {
 		public Collider collider;
 		public float distance;
-		public Vector3 point;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
@@ -72,16 +71,13 @@ namespace UnityEngine {
 				if (g.activeInHierarchy)
 					foreach (Component c in g.comps)
 						if (c is BoxCollider b && b.on && b.Hit(ray, out float d) && d <= maxDistance)
-							hits.Add(new RaycastHit { collider = b, distance = d, point = ray.GetPoint(d) });
+							hits.Add(new RaycastHit { collider = b, distance = d });
 			return hits.OrderBy(h => h.distance).ToArray();
 		}
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity) {
 			RaycastHit[] all = RaycastAll(ray, maxDistance);
 			hit = all.FirstOrDefault();
 			return all.Length > 0;
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity) {
-			return Raycast(new Ray(origin, direction), out hit, maxDistance);
 		}
 	}
 
@@ -127,7 +123,6 @@ namespace UnityEngine {
 	public enum LightShadows { None, Hard, Soft }
 	public class Light : Behaviour {
 		public LightShadows shadows;
-		public Color color = Color.white;
 	}
 
 	public class Mesh : Object {
@@ -155,9 +150,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Material : Object {
-		public Color color = Color.white;
-	}
+	public class Material : Object {}
 
 	public class Renderer : Component {
 		internal bool on = true;
@@ -165,7 +158,6 @@ namespace UnityEngine {
 		public bool receiveShadows = true;
 		public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
 		public Material sharedMaterial;
-		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
 		// World box around the mesh, following the object's transform.
 		public Bounds bounds {
 			get {

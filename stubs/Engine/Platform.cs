@@ -8,7 +8,7 @@ using Newtonsoft.Json;
 namespace UnityEngine {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch {
-		public int fingerId, tapCount;
+		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
 	}
@@ -39,7 +39,7 @@ namespace UnityEngine {
 					Vector2[] p = fingers[f];
 					if (i >= p.Length) continue;
 					TouchPhase ph = i == 0 ? TouchPhase.Began : i == p.Length - 1 ? TouchPhase.Ended : TouchPhase.Moved;
-					t.Add(new Touch { fingerId = f, tapCount = 1, position = p[i], deltaPosition = i > 0 ? p[i] - p[i - 1] : Vector2.zero, phase = ph });
+					t.Add(new Touch { fingerId = f, position = p[i], deltaPosition = i > 0 ? p[i] - p[i - 1] : Vector2.zero, phase = ph });
 				}
 				frames.Enqueue(t.ToArray());
 			}

@@ -26,11 +26,7 @@ namespace UnityEngine {
 			}
 			return cache[path] = o;
 		}
-		public static T Load<T>(string path) where T : Object {
-			Object o = Load(path);
-			if (o is GameObject g && typeof(Component).IsAssignableFrom(typeof(T))) return g.GetComponent(typeof(T)) as T;
-			return o as T;
-		}
+		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 
 		// A scene object becomes the asset at path: it leaves the scene with no lifecycle calls.
 		public static void AddPrefab(string path, GameObject root) {

@@ -1,11 +1,10 @@
 // Stand-in for the engine: transforms and the math types (vectors, quaternions, colors, rects, rays).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 
 namespace UnityEngine {
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		internal Vector3 lp, ls = Vector3.one;
 		internal Quaternion lr = Quaternion.identity;
 		[NonSerialized] internal Transform par;
@@ -43,8 +42,7 @@ namespace UnityEngine {
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
-		public Transform parent { get { return par; } set { SetParent(value); } }
-		public IEnumerator GetEnumerator() { return kids.ToArray().GetEnumerator(); }
+		public Transform parent { get { return par; } }
 		public int GetSiblingIndex() {
 			if (par is not null) return par.kids.IndexOf(this);
 			return Engine.scene.FindAll(g => g.transform.par is null).IndexOf(go);
@@ -62,7 +60,6 @@ namespace UnityEngine {
 			return t;
 		}
 
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays) {
 			if (p == null) p = null;
 			if (ReferenceEquals(p, par) || ReferenceEquals(p, this)) return;
@@ -93,8 +90,6 @@ namespace UnityEngine {
 		public void Translate(Vector3 t) { position += TransformDirection(t); }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 axis, float angle) { localRotation = lr * Quaternion.AngleAxis(angle, axis); }
-		public void Rotate(Vector3 euler) { localRotation = lr * Quaternion.Euler(euler); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 p) { LookAt(p, Vector3.up); }
 		public void LookAt(Vector3 p, Vector3 worldUp) {
@@ -110,7 +105,6 @@ namespace UnityEngine {
 
 		public Vector2 anchorMin { get { return amin; } set { Vector2 a = anchoredPosition; amin = value; anchoredPosition = a; } }
 		public Vector2 anchorMax { get { return amax; } set { Vector2 a = anchoredPosition; amax = value; anchoredPosition = a; } }
-		public Vector2 pivot { get { return piv; } set { Vector2 a = anchoredPosition; piv = value; anchoredPosition = a; } }
 
 		Rect ParentRect() { return par is RectTransform r ? r.rect : new Rect(0, 0, 0, 0); }
 		public Rect rect {
@@ -275,13 +269,12 @@ namespace UnityEngine {
 			s = (float)Math.Sqrt(1 + m22 - m00 - m11) * 2;
 			return new Quaternion((m02 + m20) / s, (m12 + m21) / s, s / 4, (m10 - m01) / s);
 		}
-		public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
 		public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
 
 	public static class Mathf {
-		public const float PI = (float)Math.PI, Infinity = float.PositiveInfinity, NegativeInfinity = float.NegativeInfinity;
+		public const float PI = (float)Math.PI, Infinity = float.PositiveInfinity;
 		public const float Deg2Rad = PI / 180f, Rad2Deg = 180f / PI, Epsilon = float.Epsilon;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
@@ -361,7 +354,6 @@ namespace UnityEngine {
 	public struct Ray {
 		public Vector3 origin, direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float d) { return origin + direction * d; }
 		public override string ToString() { return "Origin: " + origin + ", Dir: " + direction; }
 	}
 

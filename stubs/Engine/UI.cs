@@ -38,21 +38,14 @@ namespace UnityEngine.EventSystems {
 		public bool IsPointerOverGameObject(int pointerId) { return false; }
 	}
 
-	public class BaseEventData {
-		public BaseEventData(EventSystem eventSystem) {}
-	}
-	public class PointerEventData : BaseEventData {
-		public Vector2 position;
-		public int pointerId;
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem) {}
-	}
+	public class PointerEventData {}
 }
 
 namespace UnityEngine {
 	public class Canvas : Behaviour {}
 	public class CanvasGroup : Behaviour {
 		public float alpha = 1;
-		public bool interactable = true, blocksRaycasts = true;
+		public bool interactable = true;
 	}
 }
 
