@@ -10,6 +10,7 @@ public class BoostMenu : MonoBehaviour {
 	public Button doubleTimeButton;
 	public Button ff1Button;
 	public Button ff2Button;
+	public Button dtButton;
 
 	public static int dtDuration = 10;
 	int ff1Duration = 10;
