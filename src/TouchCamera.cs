@@ -54,7 +54,8 @@ public class TouchCamera : MonoBehaviour {
 		}
 		if (Input.touchCount == 1) {
 			if (t0.phase == TouchPhase.Moved) {
-				Vector3 move = GroundAt(t0.position - t0.deltaPosition) - GroundAt(t0.position);
+				Camera cam = GetComponent<Camera>();
+				Vector3 move = OnGround(cam.ScreenPointToRay(t0.position - t0.deltaPosition)) - OnGround(cam.ScreenPointToRay(t0.position));
 				transform.position += move;
 				velocity = move / dt;
 			}
@@ -70,21 +71,20 @@ public class TouchCamera : MonoBehaviour {
 		}
 	}
 
-	// The ground point (y = 0) seen at that screen point.
-	Vector3 GroundAt(Vector2 screen) {
-		Ray r = GetComponent<Camera>().ScreenPointToRay(screen);
-		return r.origin - r.direction * (r.origin.y / r.direction.y);
-	}
-
-	// Where the ray through the view centre meets y = 0.
-	public static Vector3 LookingAtXZ() {
-		Transform t = Camera.main.transform;
-		Vector3 p = t.position, f = t.forward;
+	// Where the ray meets y = 0 (below its origin if it never does).
+	static Vector3 OnGround(Ray r) {
+		Vector3 p = r.origin, f = r.direction;
 		if (f.y >= 0) {
 			return new Vector3(p.x, 0, p.z);
 		}
 		Vector3 at = p + f * (-p.y / f.y);
 		return new Vector3(at.x, 0, at.z);
+	}
+
+	// Where the ray through the view centre meets y = 0.
+	public static Vector3 LookingAtXZ() {
+		Transform t = Camera.main.transform;
+		return OnGround(new Ray(t.position, t.forward));
 	}
 
 	// Slides the camera so its view centre meets that ground point.
