@@ -94,7 +94,7 @@ public class Hud : MonoBehaviour
 
 	public static void ClearMenuCaches()
 	{
-		instance.menuCache.Clear();
+		instance.ClearMenuCache();
 	}
 
 	public void OnPointerClick(PointerEventData eventData)
@@ -294,6 +294,11 @@ public class Hud : MonoBehaviour
 
 		// update city lvl
 		lvlText.text = Player.cityLvl.ToString();
+		// With no city yet there is no population to fill the bar from, as PopStr shows 0.
+		if (City.instance == null) {
+			return;
+		}
+
 		// Fill fraction is population over this city's limit, capped at 1; cityLvl is 1-based, so
 		// the limit index is cityLvl - 1.
 		lvlBarFill.anchorMax = new Vector2(Mathf.Min(1, (float)(City.instance.GetPopulation() / City.popLimits[Player.cityLvl-1])), 1);
@@ -718,6 +723,8 @@ public class Hud : MonoBehaviour
 		if (instance.menuCache.ContainsKey("Cars")) {
 			instance.showingMenu = instance.menuCache["Cars"];
 			instance.showingMenu.SetActive(true);
+			// As the list's Start does at the first opening: only a car bought in this one counts.
+			CarList.carUnlocked = false;
 		}
 		else {
 			GameObject tMenu = instance.showingMenu = Instantiate(Resources.Load("Prefabs/Car List")) as GameObject;
@@ -872,6 +879,10 @@ public class Hud : MonoBehaviour
 	}
 
 	public void ClearMenuCache() {
+		// The hidden menus go with the cache, so they don't pile up in the scene.
+		foreach (GameObject m in menuCache.Values) {
+			Destroy(m);
+		}
 		menuCache.Clear();
 	}
 

@@ -61,6 +61,11 @@ public class Jobs : Play {
 		foreach (string s in new[] { "City Name: Cactus Town", "Coins: [coin]2,500", "Rate: 0/sec", "Population: [pop]0", "Bux: [bux]0", "Keys: +0", "Buy Land!", "Level: 1" }) {
 			Assert.Contains(s, hud);
 		}
+		// Before a city exists, the population shows 0 and nothing throws.
+		City city = City.instance;
+		City.instance = null;
+		Hud.instance.UpdatePop();
+		City.instance = city;
 	}
 
 	[Fact]
