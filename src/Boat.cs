@@ -185,7 +185,7 @@ public class Boat : MonoBehaviour {
 
 		// The chance of a large pickup is 1 in (10 - EpicLBC); at EpicLBC 10 or more this divides
 		// by zero or goes negative.
-		if((int)(RXRandom.Int() % (10 - (int)UpgradeDefs.GetVar(UpgradeVar.EpicLBC))) == 0){
+		if(RXRandom.Int() % (10 - (int)UpgradeDefs.GetVar(UpgradeVar.EpicLBC)) == 0){
 			coin.transform.localScale = Vector3.one * 2f;
 		}
 

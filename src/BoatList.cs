@@ -25,9 +25,7 @@ public class BoatList : MonoBehaviour {
 			var item = BoatDefs.infos[d];
 
 			newGO = Instantiate(uFab) as GameObject;
-			var iScript = newGO.GetComponent<BoatListItem>();
-
-			iScript.Populate(item,d);
+			newGO.GetComponent<BoatListItem>().Populate(item,d);
             newGO.transform.SetParent(ContentGO.transform, false);
 
 		}

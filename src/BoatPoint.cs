@@ -14,11 +14,9 @@ public class BoatPoint : MonoBehaviour {
 	/// Draws the 5-unit arrival radius Boat uses, so waypoints can be placed in the editor.
 	/// </summary>
 	void OnDrawGizmos() {
-		Vector3 myLoc = this.transform.position;
-
 		Gizmos.color = new Color(1.0f, 0.0f, 1.0f, 0.25f);
 
-		Gizmos.DrawSphere(myLoc,5f);
+		Gizmos.DrawSphere(this.transform.position,5f);
 	}
 
 }

@@ -197,9 +197,9 @@ public class BokehCanvas : MonoBehaviour {
             var bytes = tex.EncodeToPNG();
 
             var screenDir = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures);
-            var randName = System.DateTime.Now.ToShortDateString().Replace('/','-') + "_" + System.DateTime.Now.ToLongTimeString().Replace(':','-');
+            var timestamp = System.DateTime.Now.ToShortDateString().Replace('/','-') + "_" + System.DateTime.Now.ToLongTimeString().Replace(':','-');
 
-            var screenPath = Path.Combine(screenDir,"BitCity_" + randName + ".png");
+            var screenPath = Path.Combine(screenDir,"BitCity_" + timestamp + ".png");
 
             Debug.Log("screenPath: " + screenPath);
 

@@ -2281,7 +2281,6 @@ public static class BuildingDefs {
 			}
 
 			// only "special" ones or ones already unlocked
-			ZoneType wtype = (ZoneType)info["type"];
 			// Special kinds qualify with no unlock. Any other entry needs its tag in
 			// Player.builtInBuildings or in Player.buildings. Both lookups need those dictionaries
 			// to exist before the first call.
@@ -2296,7 +2295,7 @@ public static class BuildingDefs {
 				Player.buildings.ContainsKey(infoPreFab)
 			) {
 				// right size, type and level -- could build
-				if (infoSize == wSize && wtype == wType && wLvl >= infoLvlMin && wLvl <= infoLvlMax)
+				if (infoSize == wSize && infoType == wType && wLvl >= infoLvlMin && wLvl <= infoLvlMax)
 					b.Add (info);
 			}
 		}
@@ -2336,7 +2335,6 @@ public static class BuildingDefs {
 			string infoPreFab = (string)info["fab"];
 
 			// ignore "special" ones
-			ZoneType wtype = (ZoneType)info["type"];
 			// Skips the special kinds and anything already in Player.buildings. Everything left is
 			// a candidate.
 			if (infoType == ZoneType.Construction ||
@@ -2373,7 +2371,6 @@ public static class BuildingDefs {
 			string infoPreFab = (string)info["fab"];
 
 			// ignore "special" ones
-			ZoneType wtype = (ZoneType)info["type"];
 			// Special kinds never appear in either list.
 			if (infoType == ZoneType.Construction ||
 				infoType == ZoneType.Port ||

@@ -121,8 +121,8 @@ public class BuildingShop : MonoBehaviour {
 		focusDSO = dso;
 
 		Debug.Log ("SetDSO: "+dso["name"]);
-		Color clrBlue = ZoneColors.TypeColor ((ZoneType)dso ["type"]);
-		buildingNameText.transform.parent.gameObject.GetComponent<Image> ().color = clrBlue;
+		Color zoneColor = ZoneColors.TypeColor ((ZoneType)dso ["type"]);
+		buildingNameText.transform.parent.gameObject.GetComponent<Image> ().color = zoneColor;
 		// Removes the previous model before the new one is made. DestroyImmediate is needed
 		// because a deferred Destroy would leave it to be found and kept for another frame.
 		MeshRenderer bmr = modelPos.GetComponentInChildren<MeshRenderer>();
@@ -137,12 +137,11 @@ public class BuildingShop : MonoBehaviour {
 		// Gives the model a collider so the raycast in Update can hit it. The doubled size makes
 		// it easier to grab.
 		BoxCollider bcol = bmodel.GetComponentInChildren<MeshRenderer> ().gameObject.AddComponent<BoxCollider> ();
-		Vector3 bcnorm = new Vector3 (bcol.size.x * 2f, bcol.size.y * 2f, bcol.size.z*2f);
-		bcol.size = bcnorm;
+		bcol.size = new Vector3 (bcol.size.x * 2f, bcol.size.y * 2f, bcol.size.z*2f);
 
-		foreach (Transform tranny in bmodel.GetComponentsInChildren<Transform>(true)) {
+		foreach (Transform t in bmodel.GetComponentsInChildren<Transform>(true)) {
 			// Moves the whole model onto the UI layer so it draws with the shop.
-			tranny.gameObject.layer = LayerMask.NameToLayer ("UI");
+			t.gameObject.layer = LayerMask.NameToLayer ("UI");
 		}
 
 		bmodel.transform.SetParent (modelPos.transform, false);

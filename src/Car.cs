@@ -70,12 +70,12 @@ public class Car : MonoBehaviour {
 		// Cars move along -forward, so the search looks that way.
 		Ray ray = new Ray(gameObject.transform.position,-gameObject.transform.forward);
 		RaycastHit[] rayHits = Physics.RaycastAll(ray, 1500);
-		float closestRay = Mathf.Infinity;
+		float closestDist = Mathf.Infinity;
 		for (int i = 0; i < rayHits.Length; i++) {
 			RaycastHit rayHit = rayHits [i];
-			if ((rayHit.collider.gameObject != lastTurnPoint) && (rayHit.collider.gameObject.GetComponent<CarPoint> () != null) && rayHit.distance < closestRay) {
+			if ((rayHit.collider.gameObject != lastTurnPoint) && (rayHit.collider.gameObject.GetComponent<CarPoint> () != null) && rayHit.distance < closestDist) {
 				nextTurnPoint = rayHit.collider.gameObject;
-				closestRay = rayHit.distance;
+				closestDist = rayHit.distance;
 			}
 		}
 
@@ -113,9 +113,9 @@ public class Car : MonoBehaviour {
 				lastTurnPoint = tp;
 				nextTurnPoint = null;
 				CarPoint cp = tp.GetComponent<CarPoint> ();
-				CarPoint.Direction npt = cp.GetTurn ();
+				CarPoint.Direction turn = cp.GetTurn ();
 				Quaternion cq = new Quaternion ();
-				switch (npt) {
+				switch (turn) {
 				case CarPoint.Direction.West:
 					cq.SetLookRotation (Vector3.right, Vector3.up);
 					break;
@@ -183,8 +183,8 @@ public class Car : MonoBehaviour {
 
 		box.size = coinBoxSize;
 
-		foreach (Transform tranny in coin.GetComponentsInChildren<Transform>(true)) {
-			tranny.gameObject.layer = LayerMask.NameToLayer("MoneyShot");
+		foreach (Transform t in coin.GetComponentsInChildren<Transform>(true)) {
+			t.gameObject.layer = LayerMask.NameToLayer("MoneyShot");
 		}
 
 		// Large coins are more common as the upgrade rises. A value of 10 makes the divisor zero

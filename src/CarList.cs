@@ -22,8 +22,7 @@ public class CarList : MonoBehaviour {
 		for (int i = 0; i < CarDefs.infos.Count; i++) {
 			DSO uDef = CarDefs.infos [i];
 			li = Instantiate (fab) as GameObject;
-			CarListItem cli = li.GetComponent<CarListItem> ();
-			cli.Populate (uDef, i);
+			li.GetComponent<CarListItem> ().Populate (uDef, i);
 			li.transform.SetParent (ContentGO.transform, false);
 		}
 

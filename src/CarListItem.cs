@@ -31,9 +31,7 @@ public class CarListItem : MonoBehaviour {
 		uTitle.text = (string)def["name"];
 		uDesc.text = def ["desc"] as string;
 
-		string iconPath = "Sprites/"+(string)def["icon"];
-		Sprite iSprite = Resources.Load<Sprite>(iconPath);
-		uIcon.overrideSprite = iSprite;
+		uIcon.overrideSprite = Resources.Load<Sprite>("Sprites/"+(string)def["icon"]);
 
 
 		UpdateVarLbls ();

@@ -210,8 +210,7 @@ public class City : MonoBehaviour {
 		GameObject objRoot = GameObject.Find("Objects Root");
 		// Done before StaticBatchingUtility.Combine so the combined meshes also have
 		// receiveShadows disabled.
-		MeshRenderer[] mrs = objRoot.GetComponentsInChildren<MeshRenderer>();
-		foreach(MeshRenderer mr in mrs) { 
+		foreach(MeshRenderer mr in objRoot.GetComponentsInChildren<MeshRenderer>()) { 
 			mr.receiveShadows = false;
 		}
 		StaticBatchingUtility.Combine(objRoot);
@@ -230,12 +229,12 @@ public class City : MonoBehaviour {
 	private void SetZones(int lSize) {
 		Debug.Log("SetZones!, lots: " + lots.Length);
 
-		MeshFilter publicLotMeshModel32 = ((GameObject)Resources.Load("Models/lot-bus-32")).GetComponentInChildren<MeshFilter>();
-		MeshFilter publicLotMeshModel64 = ((GameObject)Resources.Load("Models/lot-bus-64")).GetComponentInChildren<MeshFilter>();
-		MeshFilter privateLotMeshModel32 = ((GameObject)Resources.Load("Models/lot-res-32")).GetComponentInChildren<MeshFilter>();
-		MeshFilter privateLotMeshModel64 = ((GameObject)Resources.Load("Models/lot-res-64")).GetComponentInChildren<MeshFilter>();
-		MeshFilter guestLotMeshModel32 = ((GameObject)Resources.Load("Models/lot-serv-32")).GetComponentInChildren<MeshFilter>();
-		MeshFilter guestLotMeshModel64 = ((GameObject)Resources.Load("Models/lot-serv-64")).GetComponentInChildren<MeshFilter>();
+		MeshFilter busLotMesh32 = ((GameObject)Resources.Load("Models/lot-bus-32")).GetComponentInChildren<MeshFilter>();
+		MeshFilter busLotMesh64 = ((GameObject)Resources.Load("Models/lot-bus-64")).GetComponentInChildren<MeshFilter>();
+		MeshFilter resLotMesh32 = ((GameObject)Resources.Load("Models/lot-res-32")).GetComponentInChildren<MeshFilter>();
+		MeshFilter resLotMesh64 = ((GameObject)Resources.Load("Models/lot-res-64")).GetComponentInChildren<MeshFilter>();
+		MeshFilter servLotMesh32 = ((GameObject)Resources.Load("Models/lot-serv-32")).GetComponentInChildren<MeshFilter>();
+		MeshFilter servLotMesh64 = ((GameObject)Resources.Load("Models/lot-serv-64")).GetComponentInChildren<MeshFilter>();
 
 		// Oh lazy me!
 		Vector3 bottomLeft = Vector3.zero;
@@ -244,11 +243,11 @@ public class City : MonoBehaviour {
 		Vector3 topRight = Vector3.zero;
 
 		// Collect the lots
-		List<Lot> largeLots = new List<Lot>(lots.Length);
+		List<Lot> zoneLots = new List<Lot>(lots.Length);
 		for(int l = 0; l < lots.Length; l++) {
 			if(!lots[l].IsSpecial() && lots[l].lotSize == lSize) {
 				lots[l].type = ZoneType.None;
-				largeLots.Add(lots[l]);
+				zoneLots.Add(lots[l]);
 
 				Vector3 pos = lots[l].transform.position;
 				if(pos.x < bottomLeft.x) {
@@ -266,14 +265,14 @@ public class City : MonoBehaviour {
 			}
 		}
 
-		Debug.Log("Normal Lots (size" + lSize + "): " + largeLots.Count);
+		Debug.Log("Normal Lots (size" + lSize + "): " + zoneLots.Count);
 
 		// assign zones
-		int numAttempts = 3;
+		int numZones = 3;
 
 		// Each zone gets a third of the lots, rounded down; with 10 lots that is 3 each, and the
 		// last lot falls through to Lot.RandomType.
-		int groupSize = largeLots.Count/numAttempts;
+		int groupSize = zoneLots.Count/numZones;
 
 		Debug.Log("Group Size: " + groupSize);
 
@@ -291,8 +290,8 @@ public class City : MonoBehaviour {
 
 		RXRandom.Seed((int)nseed);
 
-		for(int i = 0; i < largeLots.Count; i++) {
-			Lot l = largeLots[i];
+		for(int i = 0; i < zoneLots.Count; i++) {
+			Lot l = zoneLots[i];
 
 			// Determine values for surrounding lots, based on both position & this lot position.
 			// Perlin results are from 0-1
@@ -338,21 +337,21 @@ public class City : MonoBehaviour {
 
 			if(l.type == ZoneType.Residential) {
 				if(l.lotSize == 32) { 
-					l.GetComponentInChildren<MeshFilter>().mesh = privateLotMeshModel32.sharedMesh;
+					l.GetComponentInChildren<MeshFilter>().mesh = resLotMesh32.sharedMesh;
 				} else {
-					l.GetComponentInChildren<MeshFilter>().mesh = privateLotMeshModel64.sharedMesh;
+					l.GetComponentInChildren<MeshFilter>().mesh = resLotMesh64.sharedMesh;
 				}
 			} else if(l.type == ZoneType.Service) {
 				if(l.lotSize == 32) { 
-					l.GetComponentInChildren<MeshFilter>().mesh = guestLotMeshModel32.sharedMesh;
+					l.GetComponentInChildren<MeshFilter>().mesh = servLotMesh32.sharedMesh;
 				} else {
-					l.GetComponentInChildren<MeshFilter>().mesh = guestLotMeshModel64.sharedMesh;
+					l.GetComponentInChildren<MeshFilter>().mesh = servLotMesh64.sharedMesh;
 				}
 			} else if(l.type == ZoneType.Business) {
 				if(l.lotSize == 32) { 
-					l.GetComponentInChildren<MeshFilter>().mesh = publicLotMeshModel32.sharedMesh;
+					l.GetComponentInChildren<MeshFilter>().mesh = busLotMesh32.sharedMesh;
 				} else {
-					l.GetComponentInChildren<MeshFilter>().mesh = publicLotMeshModel64.sharedMesh;
+					l.GetComponentInChildren<MeshFilter>().mesh = busLotMesh64.sharedMesh;
 				}
 			}
 		}
@@ -365,13 +364,11 @@ public class City : MonoBehaviour {
 	public static void HandleUrl(string url) {
 		string[] split = url.Split(new string[]{"://"}, StringSplitOptions.RemoveEmptyEntries);
 		if(split.Length == 2) {
-			string remains = split[1];
-			string[] pieces = remains.Split(new char[]{'/'}, StringSplitOptions.RemoveEmptyEntries);
+			string[] pieces = split[1].Split(new char[]{'/'}, StringSplitOptions.RemoveEmptyEntries);
 			for(int i = 0; i < pieces.Length; i++) {
-				string p = pieces[i];
 				// The segment name is compared case-insensitively; the code itself is passed
 				// through unchanged.
-				if(p.ToLower().Equals("register") && (i+1) < pieces.Length) {
+				if(pieces[i].ToLower().Equals("register") && (i+1) < pieces.Length) {
 					string code = pieces[i+1];
 					if(code.Length > 0) {
 						NBSync.registerCode(code, CloudMenu.StaticHandleCodeResponse);
@@ -426,12 +423,6 @@ public class City : MonoBehaviour {
 
 			// Leaving bokeh, fill gui and proper HUD setting
 			Hud.instance.HideButtons(false);
-
-			bool immersiveDisabled = false;
-			
-			if(PlayerPrefs.HasKey("immersiveDisabled")) {
-				immersiveDisabled = PlayerPrefs.GetInt("immersiveDisabled") == 1;
-			}
 		}
 
 		BokehCanvas.ShowBokeh(bokeh);
@@ -522,8 +513,7 @@ public class City : MonoBehaviour {
 		// Only mess with unity-obj-state here in City:Start()
 		if (!NBSoundManager.isMusicMuted) {
 			// Picks a random track in the available range.
-			int track = RXRandom.Range(0, NBSoundManager._numTracks);
-			NBSoundManager.PlayMusicTrack(track);
+			NBSoundManager.PlayMusicTrack(RXRandom.Range(0, NBSoundManager._numTracks));
 		}
 
 		dirLight = GameObject.Find ("Sun").GetComponent<Light> ();
@@ -536,7 +526,7 @@ public class City : MonoBehaviour {
 		_awakeTime = System.DateTime.Now.Ticks;
 	}
 
-	public void HandleSocialAuth(bool succcess) {
+	public void HandleSocialAuth(bool success) {
 		
 	}
 
@@ -871,10 +861,10 @@ public class City : MonoBehaviour {
 			// Check for end of city
 			if (GetPopulation () == popLimits[Player.cityLvl-1]) {
 				AUTOMATE = false;
-				int hLvl = 0;
+				int maxLotLvl = 0;
 				for (int i = 0; i < instance.lots.Length; i++) {
-					if (instance.lots [i].lotLvl > hLvl) {
-						hLvl = instance.lots [i].lotLvl;
+					if (instance.lots [i].lotLvl > maxLotLvl) {
+						maxLotLvl = instance.lots [i].lotLvl;
 					}
 				}
 				double time = (System.DateTime.Now.Ticks - AUTOSTARTTIME.Ticks) / TimeSpan.TicksPerSecond;
@@ -882,7 +872,7 @@ public class City : MonoBehaviour {
 				// The tester figure assumes a player would take ten times the simulated time.
 				msg += "\nTester Time: " + (time * 10).ToString ("n0") + " (" + NBUtils.secondsToString((int)time*10) + ")";
 				msg += "\nLot Costs: " + Hud.PreSufStr (AUTOLotCosts) + Hud.NumSuffix (AUTOLotCosts);
-				msg += "\nMax Lot Lvl: " + hLvl;
+				msg += "\nMax Lot Lvl: " + maxLotLvl;
 				NBSoundManager.PlaySound ("cheer");
 				NavController.ShowDialog ("City " + Player.cityLvl + " Completed", msg, string.Empty, "Continue");
 			}
@@ -984,15 +974,15 @@ public class City : MonoBehaviour {
 
 		// Level 2 gives (10 + 2^1.85) * 100, about 1360 per owned lot per second; level 1 is fixed
 		// at 10.
-		int x = instance.powerLot.lotLvl + lvlAdjust; double ppl = (5 * x + Mathf.Pow (x, 1.85f)) * 100;	// Tweaked for longevity
-		if(x == 1) {
-			ppl = 10.0;
+		int lvl = instance.powerLot.lotLvl + lvlAdjust; double earnPerLot = (5 * lvl + Mathf.Pow (lvl, 1.85f)) * 100;	// Tweaked for longevity
+		if(lvl == 1) {
+			earnPerLot = 10.0;
 		}
 
-		return ppl * (1 + UpgradeDefs.GetVar (UpgradeVar.PowerLotMult)) * (1 + UpgradeDefs.GetVar (UpgradeVar.EpicPowerLotMult)); 
+		return earnPerLot * (1 + UpgradeDefs.GetVar (UpgradeVar.PowerLotMult)) * (1 + UpgradeDefs.GetVar (UpgradeVar.EpicPowerLotMult)); 
 	}
 
-	public static double PowerEarntingForTime(double seconds) {
+	public static double PowerEarningForTime(double seconds) {
 		// Pays per owned ordinary lot, large or small alike, using the counts refreshed by
 		// LoadLots and DoBuildingUpgrade.
 		return seconds * PowerEarningPerLot(0) * (instance.smallLotsOwned + instance.largeLotsOwned);
@@ -1076,50 +1066,50 @@ public class City : MonoBehaviour {
 
 		instance.demandBus = instance.demandRes = instance.demandServ = 0;
 
-		float largeLots = 0;
-		float largeResLots = 0;
-		float largeBusLots = 0;
-		float largeServLots = 0;
-		float owned = 0;
+		float ownedLots = 0;
+		float ownedResLots = 0;
+		float ownedBusLots = 0;
+		float ownedServLots = 0;
+		float lotWeight = 0;
 		
 		for (int i = 0; i < instance.lots.Length; i++) {
 			Lot l = instance.lots[i];
 			if (!l.IsSpecial() && l.rawLotLvl > 1) {
-				owned = 1f;
+				lotWeight = 1f;
 				if(l.lotSize > 32) {
-					owned = 4f;
+					lotWeight = 4f;
 				}
 				
-				largeLots += owned;
+				ownedLots += lotWeight;
 				if (l.type == ZoneType.Residential) {
-					largeResLots += owned;
+					ownedResLots += lotWeight;
 				} else if (l.type == ZoneType.Business) {
-					largeBusLots += owned;
+					ownedBusLots += lotWeight;
 				} else if (l.type == ZoneType.Service) {
-					largeServLots += owned;
+					ownedServLots += lotWeight;
 				}
 			}
 		}
 
-		if(largeBusLots == 0) {
+		if(ownedBusLots == 0) {
 			instance.percentBus = 0;
 		} else {
-			instance.percentBus = largeBusLots / largeLots;
+			instance.percentBus = ownedBusLots / ownedLots;
 		}
-		if(largeResLots == 0) {
+		if(ownedResLots == 0) {
 			instance.percentRes = 0;
 		} else {
-			instance.percentRes = largeResLots / largeLots;
+			instance.percentRes = ownedResLots / ownedLots;
 		}
-		if(largeServLots == 0) {
+		if(ownedServLots == 0) {
 			instance.percentServ = 0;
 		} else {
-			instance.percentServ = largeServLots / largeLots;
+			instance.percentServ = ownedServLots / ownedLots;
 		}
 
-		instance.demandRes = demandCatForPercentage (instance.percentRes, largeLots);
-		instance.demandBus = demandCatForPercentage (instance.percentBus, largeLots);
-		instance.demandServ = demandCatForPercentage (instance.percentServ, largeLots);
+		instance.demandRes = demandCatForPercentage (instance.percentRes, ownedLots);
+		instance.demandBus = demandCatForPercentage (instance.percentBus, ownedLots);
+		instance.demandServ = demandCatForPercentage (instance.percentServ, ownedLots);
 	}
 
 	static int demandCatForPercentage (float p, float totalOwned) {
@@ -1440,7 +1430,7 @@ public class City : MonoBehaviour {
 		sum += (GetPopulation () * UpgradeDefs.GetVar (UpgradeVar.PopEarnAmt) * seconds);
 		if (powerLot != null) {
 			sum += (powerLot.lotLvl * UpgradeDefs.GetVar(UpgradeVar.PowerEarnAmt) * seconds);
-			sum += PowerEarntingForTime (seconds);
+			sum += PowerEarningForTime (seconds);
 		}
 
 		// KEYSPENT - Keys spent toward unlocks give a flat 1% cash bonus each.
@@ -1544,9 +1534,7 @@ public class City : MonoBehaviour {
 		CarPoint spawnPointCarPoint = spawnPointObj.GetComponent<CarPoint> ();
 		
 		for(int p = 0; p < roadCars.Count; p++) {
-			GameObject c = roadCars[p];
-			
-			float dist = (spawnPointObj.transform.position - c.transform.position).magnitude;
+			float dist = (spawnPointObj.transform.position - roadCars[p].transform.position).magnitude;
 			// A car is not spawned within 15 units of an existing car; the next random frame tries
 			// again.
 			if (dist < 15f) {
@@ -1600,9 +1588,7 @@ public class City : MonoBehaviour {
 		GameObject spawnPointObj = Boat.turnPoints [RXRandom.Range (0, Boat.turnPoints.Length-2)];
 		
 		for(int j = 0; j < boats.Count; j++) {
-			GameObject c = boats[j];
-			
-			float dist = (spawnPointObj.transform.position - c.transform.position).magnitude;
+			float dist = (spawnPointObj.transform.position - boats[j].transform.position).magnitude;
 			// Boats need 300 units of clearance at spawn, far more than cars.
 			if (dist < 300f) {
 				return;
@@ -1779,7 +1765,7 @@ public class City : MonoBehaviour {
 			}
 
 				if(info.ContainsKey("id")) {
-					int cct = (int)info["t"];
+					int tier = (int)info["t"];
 					string curID = (string)info["id"];
 					int curCount = 0;
 					int maxCount = (int)info["max"];
@@ -1791,7 +1777,7 @@ public class City : MonoBehaviour {
 						curCount = UpgradeDefs.uCounts[curID];
 					}
 					
-					if(curCount < maxCount && cct <= Player.cityLvl) {
+					if(curCount < maxCount && tier <= Player.cityLvl) {
 						double cost = Mathf.Pow((float)(bcp * UpgradeDefs.RefAmt), (float)(1 + ((curCount+1) * iRate)));
 						if(Player.coins > cost) {
 							Player.coins -= cost;
@@ -1801,7 +1787,7 @@ public class City : MonoBehaviour {
 							
 							UpgradeDefs.IncVar(uv, vd);
 						
-							Player.pig += cct;
+							Player.pig += tier;
 							NBSoundManager.PlaySound("upgrade");
 							
 							AUTOInteractions++;

@@ -81,14 +81,14 @@ public class Hud : MonoBehaviour
 
 		lastFrameCalc = DateTime.Now.Ticks;
 
-		Rect vPR = NBUtils.RectTransformToScreenSpace(canvasRT);
-		Debug.Log("ScreenPixelRect: " + vPR);
+		Rect canvasRect = NBUtils.RectTransformToScreenSpace(canvasRT);
+		Debug.Log("ScreenPixelRect: " + canvasRect);
 
-		Rect oPR = NBUtils.RectTransformToScreenSpace(buildButton.GetComponent<RectTransform>());
-		Debug.Log("BtnPixelRect: " + oPR);
+		Rect buildBtnRect = NBUtils.RectTransformToScreenSpace(buildButton.GetComponent<RectTransform>());
+		Debug.Log("BtnPixelRect: " + buildBtnRect);
 		// Converts the build button's height from canvas screen-rect units to real screen pixels,
 		// scaling by Screen.height over the canvas rect height.
-		Hud.BotHudHeight = oPR.height * Screen.height / vPR.height;
+		Hud.BotHudHeight = buildBtnRect.height * Screen.height / canvasRect.height;
 		Debug.Log("BotHudHeight: " + BotHudHeight);
 	}
 
@@ -175,11 +175,10 @@ public class Hud : MonoBehaviour
 	public static void FloatText(string text, Vector3 pos)
 	{
 		instance.floatText.text = text;
-		Vector3 orthP = Camera.main.WorldToViewportPoint(pos);
+		Vector3 viewportPos = Camera.main.WorldToViewportPoint(pos);
 		// Viewport coordinates run 0..1, so multiplying by the canvas size gives an anchored
 		// position; this assumes the float text is anchored at the canvas's lower-left corner.
-		Vector3 locP = new Vector3(orthP.x * instance.canvasRT.sizeDelta.x, orthP.y * instance.canvasRT.sizeDelta.y, 0);
-		instance.floatRT.anchoredPosition = new Vector2(locP.x, locP.y);
+		instance.floatRT.anchoredPosition = new Vector2(viewportPos.x * instance.canvasRT.sizeDelta.x, viewportPos.y * instance.canvasRT.sizeDelta.y);
 		instance.floatText.alpha = 1;
 		instance.floatRT.gameObject.SetActive(true);
 	}
@@ -346,13 +345,13 @@ public class Hud : MonoBehaviour
 	public static string NumSuffix(double num, bool longVer = false)
 	{
 		suf = string.Empty;
-		// noc counts groups of three digits, so 1e6 gives 2 ("M") and 1e9 gives 3. Below a million
+		// digitGroups counts groups of three digits, so 1e6 gives 2 ("M") and 1e9 gives 3. Below a million
 		// there is no suffix. Zero or a negative number gives a non-finite logarithm, so the cast
 		// result is undefined.
-		noc = (int)Mathf.Log10((float)num) / 3;
+		digitGroups = (int)Mathf.Log10((float)num) / 3;
 
 		if (longVer) {
-			switch (noc) {
+			switch (digitGroups) {
 				case 2:
 					suf = "Million";
 					break;
@@ -385,7 +384,7 @@ public class Hud : MonoBehaviour
 			}
 		}
 		else {
-			switch (noc) {
+			switch (digitGroups) {
 				case 2:
 					suf = "M";
 					break;
@@ -424,13 +423,13 @@ public class Hud : MonoBehaviour
 	public static string PreSufStr(double num)
 	{
 		// Must use the same grouping as NumSuffix so the mantissa matches its suffix. Example:
-		// 2,500,000 gives noc 2, so the output is "2.50" and the suffix is M.
-		noc = (int)Mathf.Log10((float)num) / 3;
-		if (noc < 2) {
+		// 2,500,000 gives digitGroups 2, so the output is "2.50" and the suffix is M.
+		digitGroups = (int)Mathf.Log10((float)num) / 3;
+		if (digitGroups < 2) {
 			return num.ToString("n0");
 		}
 		else {
-			return (num / Mathf.Pow(10, noc * 3)).ToString("n2");
+			return (num / Mathf.Pow(10, digitGroups * 3)).ToString("n2");
 		}
 	}
 
@@ -438,7 +437,7 @@ public class Hud : MonoBehaviour
 	/// These are shared static scratch fields, so NumSuffix and PreSufStr are not re-entrant.
 	/// </summary>
 	static string suf;
-	static int noc;
+	static int digitGroups;
 
 	private string PopStr()
 	{
@@ -793,9 +792,9 @@ public class Hud : MonoBehaviour
 	public void LevelButtonTapped()
 	{
 		// see if we can go to the next level
-		double popLeft = City.popLimits[(Player.cityLvl - 1)];
-		if (City.instance.GetPopulation() < popLeft) {
-			NavController.ShowDialog("Insufficient Population", "You must reach a population of " + PreSufStr(popLeft) + ' ' + NumSuffix(popLeft, true) + " to advance to the next city!", String.Empty, "Continue", null, null, null);
+		double popNeeded = City.popLimits[(Player.cityLvl - 1)];
+		if (City.instance.GetPopulation() < popNeeded) {
+			NavController.ShowDialog("Insufficient Population", "You must reach a population of " + PreSufStr(popNeeded) + ' ' + NumSuffix(popNeeded, true) + " to advance to the next city!", String.Empty, "Continue", null, null, null);
 		}
 		else {
 			NBSoundManager.PlaySound("cheer");
@@ -811,13 +810,13 @@ public class Hud : MonoBehaviour
 		if (btnIndex == 1) {
 			int citiesCount = City.popLimits.Length;
 			bool showKeyDlg = false;
-			int tempKe = 0;
+			int keysEarned = 0;
 
 			// see if we won the game
 			if (Player.cityLvl == citiesCount) {
 				showKeyDlg = true;
 				// Keys are read before Advance, which may reset what KeysEarned is based on.
-				tempKe = City.instance.KeysEarned();
+				keysEarned = City.instance.KeysEarned();
 				++Player.completions;
 			}
 
@@ -840,7 +839,7 @@ public class Hud : MonoBehaviour
 			// show key dlg
 			if (showKeyDlg) {
 				// The key count travels as the dialog's data and is read back in HandleKeysDlg.
-				NavController.ShowDialog(String.Empty, "You earned <b>" + tempKe.ToString("n0") + " keys</b> by completing all " + citiesCount + " cities!\nKeys unlock new Buildings which boost all earnings!", String.Empty, "Collect", HandleKeysDlg, tempKe, "key");
+				NavController.ShowDialog(String.Empty, "You earned <b>" + keysEarned.ToString("n0") + " keys</b> by completing all " + citiesCount + " cities!\nKeys unlock new Buildings which boost all earnings!", String.Empty, "Collect", HandleKeysDlg, keysEarned, "key");
 			}
 		}
 	}

@@ -14,8 +14,8 @@ public class Lot : MonoBehaviour {
 	public DSO buildingInfo;
 	
 	private double eBase;
-	private double eB1;
-	private int lll;
+	private double eBasePerSec;
+	private int rateLotLvl;
 	
 	private int _lotLvl = 1;
 	
@@ -103,7 +103,7 @@ public class Lot : MonoBehaviour {
 			type = toBuild["type"]; // NBSync -> SaveState
 			toBuild = null;
 			// The rate cached while under construction is worked out again.
-			lll = 0;
+			rateLotLvl = 0;
 			Hud.instance.UpdatePop(); // NBSO
 
 			// fancy coin count float
@@ -119,13 +119,13 @@ public class Lot : MonoBehaviour {
 			// an increment, so rebuilt or removed buildings are counted correctly.
 			if(MissionDefs.CurMissionType() == MissionType.HaveNumFabs) {
 				string fabType = MissionDefs.CurrentMission()["fab"];
-				int numFabsNeeded = 0;
+				int numFabs = 0;
 				foreach(Lot lot in City.instance.lots) {
 					if(lot.buildingInfo!=null && lot.buildingInfo["fab"]==fabType) {
-						numFabsNeeded++;
+						numFabs++;
 					}
 				}
-				MissionDefs.SetProgress(numFabsNeeded);
+				MissionDefs.SetProgress(numFabs);
 			}
 			
 		} else if(toBuild == null && building != null) {
@@ -194,13 +194,13 @@ public class Lot : MonoBehaviour {
 		if(IsEmpty() || IsSpecial()) {
 			return 0;
 		} else {
-			if(lotLvl!=lll) {
+			if(lotLvl!=rateLotLvl) {
 				// Earning rate sync with SaveState
-				eB1 = (5*(isBuilding()?lotLvl-1:lotLvl) + Mathf.Pow(lotLvl,1.85f)) * (lotSize==32 ? 1 : 4);
-				lll = lotLvl;
+				eBasePerSec = (5*(isBuilding()?lotLvl-1:lotLvl) + Mathf.Pow(lotLvl,1.85f)) * (lotSize==32 ? 1 : 4);
+				rateLotLvl = lotLvl;
 			}
 
-			eBase = eB1*seconds;
+			eBase = eBasePerSec*seconds;
 			
 			switch(type) {
 				case ZoneType.Residential:
@@ -334,8 +334,8 @@ public class Lot : MonoBehaviour {
 			}
 			building.GetComponentInChildren<MeshRenderer>().sharedMaterial = defMat;
 			
-			foreach(Transform go in building.GetComponentsInChildren<Transform>(true)) {
-				go.gameObject.layer = LayerMask.NameToLayer("MoneyShot");
+			foreach(Transform t in building.GetComponentsInChildren<Transform>(true)) {
+				t.gameObject.layer = LayerMask.NameToLayer("MoneyShot");
 			}
 			
 			if(IsSpecial()) {

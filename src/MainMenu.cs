@@ -48,16 +48,16 @@ public class MainMenu : MonoBehaviour {
 	}
 	
 	public void HandleShadowsBtn() {
-		bool shadowsWereDisabled = false;
+		bool shadowsDisabled = false;
 		// A missing key counts as shadows enabled. Each tap flips the stored 0 or 1.
 		if(PlayerPrefs.HasKey("shadowsDisabled")) {
-			shadowsWereDisabled = PlayerPrefs.GetInt("shadowsDisabled") == 1;
+			shadowsDisabled = PlayerPrefs.GetInt("shadowsDisabled") == 1;
 		}
-		shadowsWereDisabled = !shadowsWereDisabled;
-		PlayerPrefs.SetInt("shadowsDisabled", shadowsWereDisabled ? 1 : 0);
+		shadowsDisabled = !shadowsDisabled;
+		PlayerPrefs.SetInt("shadowsDisabled", shadowsDisabled ? 1 : 0);
 		RefreshShadowsLbl();
 		// City.shadowsDisabled is set after the saved value so both agree.
-		City.shadowsDisabled = shadowsWereDisabled;
+		City.shadowsDisabled = shadowsDisabled;
 	}
 	
 	public void HandleVideoBtn() {
@@ -81,15 +81,15 @@ public class MainMenu : MonoBehaviour {
 	}
 	
 	public void HandleImmersiveBtn() {
-		bool immersiveWasDisabled = false;
+		bool immersiveDisabled = false;
 		if(PlayerPrefs.HasKey("immersiveDisabled")) {
-			immersiveWasDisabled = PlayerPrefs.GetInt("immersiveDisabled") == 1;
+			immersiveDisabled = PlayerPrefs.GetInt("immersiveDisabled") == 1;
 		}
-		immersiveWasDisabled = !immersiveWasDisabled;
-		PlayerPrefs.SetInt("immersiveDisabled", immersiveWasDisabled ? 1 : 0);
+		immersiveDisabled = !immersiveDisabled;
+		PlayerPrefs.SetInt("immersiveDisabled", immersiveDisabled ? 1 : 0);
 		RefreshImmersiveLbl();
 		// Full screen is the inverse of the stored "immersiveDisabled" flag.
-		Screen.fullScreen = !immersiveWasDisabled;
+		Screen.fullScreen = !immersiveDisabled;
 	}
 	
 	private void RefreshMusicLbl() {
@@ -112,19 +112,19 @@ public class MainMenu : MonoBehaviour {
 	
 	private void RefreshImmersiveLbl() {
 		// As in HandleImmersiveBtn, a missing key means the option is enabled.
-		bool thisWasDisabled = false;
+		bool isDisabled = false;
 		if(PlayerPrefs.HasKey("immersiveDisabled")) {
-			thisWasDisabled = PlayerPrefs.GetInt("immersiveDisabled") == 1;
+			isDisabled = PlayerPrefs.GetInt("immersiveDisabled") == 1;
 		}
-		immersiveLbl.text = " <sprite="+(thisWasDisabled?"3":"4")+">Immersive";
+		immersiveLbl.text = " <sprite="+(isDisabled?"3":"4")+">Immersive";
 	}
 	
 	private void RefreshShadowsLbl() {
-		bool thisWasDisabled = false;
+		bool isDisabled = false;
 		if(PlayerPrefs.HasKey("shadowsDisabled")) {
-			thisWasDisabled = PlayerPrefs.GetInt("shadowsDisabled") == 1;
+			isDisabled = PlayerPrefs.GetInt("shadowsDisabled") == 1;
 		}
-		shadowLbl.text = " <sprite="+(thisWasDisabled?"3":"4")+">Shadows";
+		shadowLbl.text = " <sprite="+(isDisabled?"3":"4")+">Shadows";
 	}
 	
 	public void BuildingsTapped() {

@@ -28,8 +28,8 @@ public class SpecialBuildingFocus : MonoBehaviour {
 	void Refresh() {
 		titleText.text = (string)lot.buildingInfo["name"];
 		if (lot.type != ZoneType.Bank) {
-			double ppl = City.PowerEarningPerLot();
-			infoText.text = "lvl " + lot.lotLvl + "\nPopulation limit: " + Hud.PreSufStr(City.PowerPopLimit()) + Hud.NumSuffix(City.PowerPopLimit()) + "\nEarning per lot: <sprite=1>" + Hud.PreSufStr(ppl) + Hud.NumSuffix(ppl) + "/sec";
+			double earnPerLot = City.PowerEarningPerLot();
+			infoText.text = "lvl " + lot.lotLvl + "\nPopulation limit: " + Hud.PreSufStr(City.PowerPopLimit()) + Hud.NumSuffix(City.PowerPopLimit()) + "\nEarning per lot: <sprite=1>" + Hud.PreSufStr(earnPerLot) + Hud.NumSuffix(earnPerLot) + "/sec";
 			return;
 		}
 

@@ -73,8 +73,7 @@ public static class UpgradeDefs
 
     private static void ZeroVar(UpgradeVar vType)
     {
-        string key = vType.ToString();
-        uvars[key] = 0;
+        uvars[vType.ToString()] = 0;
     }
 
     public static void IncVar(UpgradeVar vType, double amt)
