@@ -20,7 +20,7 @@ using UnityStandardAssets.ImageEffects;
 public static class CityHost {
 
 	const float FrameTime = 1 / 30f;
-	static TextWriter w = TextWriter.Null;
+	static TextWriter writer = TextWriter.Null;
 	static DateTime lastFrame;
 	static bool paused;
 	static DlgStub lastDlg;
@@ -42,7 +42,7 @@ public static class CityHost {
 	/// city loads); notices go to output.
 	/// </summary>
 	public static void Boot(TextWriter output = null) {
-		w = output ?? TextWriter.Null;
+		writer = output ?? TextWriter.Null;
 		EngineHost.Reset();
 		NavController.Clear();
 		CityBuilder.RegisterCities();
@@ -85,7 +85,7 @@ public static class CityHost {
 	}
 
 	public static void Run(TextReader input, TextWriter output) {
-		w = output;
+		writer = output;
 		BlockingCollection<string> lines = new BlockingCollection<string>();
 		Thread reader = new Thread(() => {
 			string l;
@@ -110,9 +110,9 @@ public static class CityHost {
 
 	/// <summary>Carries out one command line; returns what it printed.</summary>
 	public static string Execute(string line) {
-		TextWriter prev = w;
+		TextWriter prev = writer;
 		StringWriter sw = new StringWriter();
-		w = sw;
+		writer = sw;
 		try {
 			Command(line.Trim());
 		} catch (Exception e) {
@@ -122,7 +122,7 @@ public static class CityHost {
 			Say("error: " + e.Message);
 			Debug.LogError(e.ToString());
 		} finally {
-			w = prev;
+			writer = prev;
 		}
 		return sw.ToString();
 	}
@@ -161,7 +161,7 @@ public static class CityHost {
 			}
 			break;
 		case "key":
-			Input.SimulateKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+			Input.SimulateKeyDown(Enum.Parse<KeyCode>(arg, true));
 			Say("key " + arg);
 			Frames(3);
 			break;
@@ -185,8 +185,8 @@ public static class CityHost {
 			Say("gift " + arg + " queued on the gift server; the game checks at start and on resume");
 			break;
 		case "drag":
-			string[] d2 = arg.Split(' ');
-			Stroke(new Vector2(float.Parse(d2[0], CultureInfo.InvariantCulture), float.Parse(d2[1], CultureInfo.InvariantCulture)), 1);
+			string[] delta = arg.Split(' ');
+			Stroke(new Vector2(float.Parse(delta[0], CultureInfo.InvariantCulture), float.Parse(delta[1], CultureInfo.InvariantCulture)), 1);
 			break;
 		case "pinch":
 			Stroke(Vector2.zero, float.Parse(arg, CultureInfo.InvariantCulture));
@@ -497,6 +497,6 @@ public static class CityHost {
 	}
 
 	static void Say(string s) {
-		w.WriteLine(s);
+		writer.WriteLine(s);
 	}
 }

@@ -111,7 +111,7 @@ namespace UnityEngine {
 		static Dictionary<string, object> data;
 		static string file;
 
-		static Dictionary<string, object> D {
+		static Dictionary<string, object> Prefs {
 			get {
 				string f = Path.Combine(Application.persistentDataPath, "prefs.json");
 				if (data == null || f != file) {
@@ -122,18 +122,18 @@ namespace UnityEngine {
 				return data;
 			}
 		}
-		static void Put(string key, object v) { D[key] = v; Save(); }
+		static void Put(string key, object v) { Prefs[key] = v; Save(); }
 
-		public static bool HasKey(string key) { return D.ContainsKey(key); }
+		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
 		public static int GetInt(string key, int defaultValue = 0) {
-			return D.TryGetValue(key, out object v) && (v is long || v is int) ? Convert.ToInt32(v) : defaultValue;
+			return Prefs.TryGetValue(key, out object v) && (v is long || v is int) ? Convert.ToInt32(v) : defaultValue;
 		}
 		public static string GetString(string key, string defaultValue = "") {
-			return D.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+			return Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		}
 		public static void SetInt(string key, int value) { Put(key, value); }
 		public static void SetString(string key, string value) { Put(key, value); }
-		public static void Save() { string json = JsonConvert.SerializeObject(D); File.WriteAllText(file, json); }
+		public static void Save() { File.WriteAllText(file, JsonConvert.SerializeObject(Prefs)); }
 	}
 
 	// Appends to persistentDataPath/player.log, never to the console.

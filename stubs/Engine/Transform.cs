@@ -317,11 +317,11 @@ namespace UnityEngine {
 			x -= fx; y -= fy;
 			float u = Fade(x), v = Fade(y);
 			int a = perm[xi] + yi, b = perm[xi + 1] + yi;
-			float n = LerpU(LerpU(Grad(perm[a], x, y), Grad(perm[b], x - 1, y), u),
-				LerpU(Grad(perm[a + 1], x, y - 1), Grad(perm[b + 1], x - 1, y - 1), u), v);
+			float n = LerpUnclamped(LerpUnclamped(Grad(perm[a], x, y), Grad(perm[b], x - 1, y), u),
+				LerpUnclamped(Grad(perm[a + 1], x, y - 1), Grad(perm[b + 1], x - 1, y - 1), u), v);
 			return Clamp01((n + 1) * .5f);
 		}
-		static float LerpU(float a, float b, float t) { return a + (b - a) * t; }
+		static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
 	}
 
 	public struct Color {

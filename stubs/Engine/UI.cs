@@ -18,7 +18,7 @@ namespace UnityEngine.Events {
 			for (Transform t = owner.transform; t is not null; t = t.parent)
 				foreach (Component c in t.gameObject.GetComponents<Component>()) {
 					MethodInfo m = c.GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
-					if (m != null && m.ReturnType == typeof(void)) { ((Action)m.CreateDelegate(typeof(Action), c))(); return; }
+					if (m != null && m.ReturnType == typeof(void)) { m.CreateDelegate<Action>(c)(); return; }
 				}
 			throw new MissingMethodException("onClick: no component above " + owner.name + " has " + methodName + "()");
 		}

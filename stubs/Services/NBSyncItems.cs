@@ -13,7 +13,7 @@ public class NBSyncItem {
 public static class NBSyncItems {
 	public static event Action<List<NBSyncItem>> SignalSyncItemsRecieved;
 
-	static string Queue() {
+	static string GiftsPath() {
 		return NBSync.ServerPath("gifts.json");
 	}
 
@@ -27,14 +27,14 @@ public static class NBSyncItems {
 	public static void Send(string itemStr, string itemFrom) {
 		List<NBSyncItem> q = Read();
 		q.Add(new NBSyncItem { itemStr = itemStr, itemFrom = itemFrom });
-		File.WriteAllText(Queue(), JsonConvert.SerializeObject(q));
+		File.WriteAllText(GiftsPath(), JsonConvert.SerializeObject(q));
 		Debug.Log("NBSyncItems: queued " + itemStr + " from " + itemFrom);
 	}
 
 	// Delivers and removes everything queued.
 	public static void getSyncItems() {
 		List<NBSyncItem> q = Read();
-		File.Delete(Queue());
+		File.Delete(GiftsPath());
 		Debug.Log("NBSyncItems: delivered " + q.Count);
 		if (q.Count > 0 && SignalSyncItemsRecieved != null) {
 			SignalSyncItemsRecieved(q);
@@ -42,6 +42,6 @@ public static class NBSyncItems {
 	}
 
 	static List<NBSyncItem> Read() {
-		return File.Exists(Queue()) ? JsonConvert.DeserializeObject<List<NBSyncItem>>(File.ReadAllText(Queue())) : new List<NBSyncItem>();
+		return File.Exists(GiftsPath()) ? JsonConvert.DeserializeObject<List<NBSyncItem>>(File.ReadAllText(GiftsPath())) : new List<NBSyncItem>();
 	}
 }
