@@ -5,8 +5,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test per job of the start (README.md "Jobs"), played through its commands.
-public class Jobs : Play {
+// One test per feature of the start (README.md "Features"), played through its commands.
+public class Features : Play {
 
 	static string Ago(double minutes) {
 		return DateTime.UtcNow.AddMinutes(-minutes).Ticks.ToString();
@@ -53,7 +53,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J01_NewPlayerHud() {
+	public void NewPlayerHud() {
 		Start();
 		Assert.Equal("TutFocus", Menu());
 		Do("press CloseTapped");
@@ -69,7 +69,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J02_BuyLand() {
+	public void BuyLand() {
 		Start("{tutStep:-1}");
 		string o = Do("tap lot-s1", "show");
 		Assert.Contains("Empty Lot", o);
@@ -86,7 +86,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J03_Build() {
+	public void Build() {
 		Start("{tutStep:-1}");
 		Do("press OnButtonDown");
 		Assert.StartsWith("Buy Land|", Dlg());
@@ -109,7 +109,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J04_EarningsAndAbsence() {
+	public void EarningsAndAbsence() {
 		Start("{tutStep:-1,time:" + Ago(10) + "}", "lot-s1 5 32x009");
 		DlgStub d = NavController.CurrentDialog();
 		Assert.Equal("Welcome Back!", d.title);
@@ -124,7 +124,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J05_LotInfo() {
+	public void LotInfo() {
 		Start("{tutStep:-1}", "lot-s1 7 32x013");
 		string o = Do("tap lot-s1", "show");
 		Assert.Equal("Building Focus", Menu());
@@ -135,7 +135,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J06_SpecialLots() {
+	public void SpecialLots() {
 		Start("{tutStep:-1,coins:1e6}", "lot-s1 5 32x009");
 		Assert.Contains("Title: 1 Wind Turbine; Info: lvl 1 / Population limit: 10,000 / Earning per lot: [coin]10/sec", Do("tap lot-power", "show"));
 		Do("key Escape");
@@ -169,7 +169,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J07_Upgrades() {
+	public void Upgrades() {
 		Start("{tutStep:-1,coins:1e6,bux:100}");
 		string o = Do("press UpgradesButtonTapped", "show");
 		Assert.Contains("Title: Property Tax; Desc: Building earning increased by 10%; Count: 0/50", o);
@@ -190,7 +190,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J08_Cars() {
+	public void Cars() {
 		Start("{tutStep:-1,coins:1e6}", AllLots(1, 5));
 		GameObject car = BuyFirst("lot-parking", c => c.roadCars);
 		Assert.Equal(1, City.carsUnlocked);
@@ -201,7 +201,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J09_Boats() {
+	public void Boats() {
 		Start("{tutStep:-1,coins:1e9}", AllLots(1, 5));
 		GameObject boat = BuyFirst("lot-port", c => c.boats);
 		Assert.Equal(1, City.boatsUnlocked);
@@ -210,7 +210,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J10_Planes() {
+	public void Planes() {
 		// pgift0 x2: a coin pays twice 15 seconds of earnings.
 		Start("{tutStep:-1,coins:1e6,upgrades:{pgift0:2}}", AllLots(1, 5));
 		GameObject plane = BuyFirst("lot-airport", c => c.airPlanes);
@@ -229,7 +229,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J11_Missions() {
+	public void Missions() {
 		Start("{tutStep:-1,mission:0,missionProg:4}", "lot-s1 3 32x009");
 		Do("press OnButtonDown");
 		Assert.True(MissionDefs.IsMissionComplete());
@@ -246,7 +246,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J12_NextCityAndWrap() {
+	public void NextCityAndWrap() {
 		Start("{tutStep:-1}", "lot-s1 5 32x009");
 		Do("press LevelButtonTapped");
 		Assert.StartsWith("Insufficient Population|", Dlg());
@@ -274,7 +274,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J13_Keys() {
+	public void Keys() {
 		Start("{tutStep:-1}");
 		Do("press KeysButtonTapped");
 		Assert.StartsWith("0 Keys Earned!|", Dlg());
@@ -289,7 +289,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J14_BuildingShop() {
+	public void BuildingShop() {
 		Start("{tutStep:-1,keys:5}");
 		string o = Do("press MenuButtonTapped", "press BuildingsTapped", "show");
 		Assert.Equal("Building Shop", Menu());
@@ -312,7 +312,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J15_Boosts() {
+	public void Boosts() {
 		Start("{tutStep:-1,bux:60}", "lot-s1 5 32x009");
 		Do("press BoostsButtonTapped", "press DoubleTimeTapped");
 		Assert.Null(Menu());
@@ -332,7 +332,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J16_MainMenu() {
+	public void MainMenu() {
 		Start("{tutStep:-1}");
 		Do("press MenuButtonTapped");
 		Assert.Equal("MainMenu", Menu());
@@ -343,7 +343,7 @@ public class Jobs : Play {
 		Assert.Equal(1, PlayerPrefs.GetInt("shadowsDisabled"));
 		Assert.Equal(LightShadows.None, GameObject.Find("Sun").GetComponent<Light>().shadows);
 		Assert.Contains("[opened] " + Assert.Single(Application.openedURLs), o);
-		Assert.Contains("Social: achievements", File.ReadAllText(Path("player.log")));
+		Assert.Contains("Social: achievements", File.ReadAllText(DataFile("player.log")));
 		Do("press HandleMusicBtn");
 		Assert.False(NBSoundManager.isMusicMuted);
 		Assert.Contains("Player ID: / " + NBSync.playerID, Do("press CloudTapped", "show"));
@@ -362,7 +362,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J17_BuxShop() {
+	public void BuxShop() {
 		Start("{tutStep:-1}");
 		Do("press BuxButtonTapped");
 		Assert.StartsWith("Shop Closed|", Dlg());
@@ -370,7 +370,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J18_PhotoMode() {
+	public void PhotoMode() {
 		Start("{tutStep:-1}");
 		Do("press BokehButtonTapped");
 		Assert.False(Hud.instance.gameObject.activeSelf);
@@ -384,7 +384,7 @@ public class Jobs : Play {
 		Assert.Contains("Tilt: " + x, Do("show"));
 		Do("press HandleShutterButton", "wait 1.3");
 		byte[] png = File.ReadAllBytes(NBShareManager.lastSharedPath);
-		Assert.StartsWith(Path("shared"), NBShareManager.lastSharedPath);
+		Assert.StartsWith(DataFile("shared"), NBShareManager.lastSharedPath);
 		Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
 		Do("press HandleDoneButton");
 		Assert.True(Hud.instance.gameObject.activeSelf);
@@ -393,7 +393,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J19_Tutorial() {
+	public void Tutorial() {
 		// boff0 x5: constructions take the shortest time, a second.
 		Start("{upgrades:{boff0:5}}");
 		Assert.Equal("TutFocus", Menu());
@@ -418,7 +418,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J20_Gifts() {
+	public void Gifts() {
 		Start("{tutStep:-1}");
 		Do("gift k:3", "gift b:5");
 		// Delivered at the next start, then on resume.
@@ -436,7 +436,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J21_PauseResume() {
+	public void PauseResume() {
 		Start("{tutStep:-1}", "lot-s1 5 32x009");
 		// The HUD's frame rate is worked out once a second: just after, most of a second goes by.
 		Hud.avgFPS = 0;
@@ -448,7 +448,7 @@ public class Jobs : Play {
 		string save = PlayerPrefs.GetString("save");
 		Assert.Equal(Player.coins, (double)Newtonsoft.Json.Linq.JObject.Parse(save)["coins"]);
 		Assert.Contains("Bank Full!", Assert.Single(NBNotificationManager.scheduled));
-		Assert.Equal(save, File.ReadAllText(Path("server/saves/" + NBSync.playerID + ".json")));
+		Assert.Equal(save, File.ReadAllText(DataFile("server/saves/" + NBSync.playerID + ".json")));
 		double coins = Player.coins;
 		System.Threading.Thread.Sleep(2100);
 		Do("resume");
@@ -460,11 +460,11 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J22_RegisterUrl() {
+	public void RegisterUrl() {
 		Start("{tutStep:-1}");
 		Do("url city://register/NOPE");
 		Assert.StartsWith("Code Not Registered|", Dlg());
-		File.WriteAllText(Path("server/saves/ABCD1234.json"), "{\"coins\":777.0,\"tutStep\":-1}");
+		File.WriteAllText(DataFile("server/saves/ABCD1234.json"), "{\"coins\":777.0,\"tutStep\":-1}");
 		Do("dialog 1", "url city://Register/abcd1234");
 		Assert.StartsWith("Code Registered|", Dlg());
 		Do("dialog 1");
@@ -478,16 +478,16 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J23_SaveAndLoad() {
+	public void SaveAndLoad() {
 		Start("{tutStep:-1,coins:5000,bux:7,keys:3,keysSpent:1,pig:4,boostLeft:100,cityLvl:2,completions:2,buildings:{'64x017':1},"
 			+ "cars:1,planes:1,boats:1,bankEarn:1,mission:4,missionProg:1}");
 		Do("tap lot-s1", "press BuyTapped", "press UpgradesButtonTapped", "press HandleUpgradeButton 0", "key Escape");
 		Lot s1 = L("lot-s1");
-		string fab = (string)s1.buildingInfo["fab"];
+		string fab = s1.buildingInfo["fab"];
 		int lvl = s1.lotLvl;
 		Assert.Contains("bye", Do("quit"));
 		// Leaving the app pauses it: the game saves and pushes to the cloud.
-		Assert.True(File.Exists(Path("server/saves/" + NBSync.playerID + ".json")));
+		Assert.True(File.Exists(DataFile("server/saves/" + NBSync.playerID + ".json")));
 		double coins = Player.coins;
 		Start();
 		Assert.Equal(lvl, L("lot-s1").lotLvl);
@@ -504,7 +504,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J24_Escape() {
+	public void Escape() {
 		Start("{tutStep:-1}");
 		Do("press BokehButtonTapped", "key Escape");
 		Assert.True(Hud.instance.gameObject.activeSelf);
@@ -520,7 +520,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J25_DoubleTimeDemoAndBuilderBots() {
+	public void DoubleTimeDemoAndBuilderBots() {
 		// Six lots built, two empty: a build offers the free demo.
 		Start("{tutStep:-1,upgrades:{boff0:5}}", AllLots(1, 3).Take(6).ToArray());
 		Do("press OnButtonDown");
@@ -538,7 +538,7 @@ public class Jobs : Play {
 	}
 
 	[Fact]
-	public void J26_Camera() {
+	public void CameraDragAndPinch() {
 		Start("{tutStep:-1}");
 		// A touch that moves less than minDrag is a tap; further, it drags the view and opens nothing.
 		TouchCamera.CenterOn(L("lot-s1").transform.position);

@@ -69,7 +69,7 @@ public abstract class Play : IDisposable {
 		Assert.InRange(actual, expected - Math.Abs(expected) * rel - 1e-9, expected + Math.Abs(expected) * rel + 1e-9);
 	}
 
-	protected static string Path(string f) {
+	protected static string DataFile(string f) {
 		return System.IO.Path.Combine(Application.persistentDataPath, f);
 	}
 

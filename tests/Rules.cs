@@ -4,12 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules the jobs rest on.
+// The rules the features rest on.
 public class Rules : Play {
-
-	static double Pow(double x, double y) {
-		return Math.Pow(x, y);
-	}
 
 	[Theory]
 	[InlineData("", "{}", "lot-s1", 2000)]
@@ -28,20 +24,20 @@ public class Rules : Play {
 		Start("{tutStep:-1,upgrades:{rtax0:2,btax0:1,stax0:1,ltax0:1,ltax1:1,boff0:2}}",
 			"lot-s1 3 32x009 Residential 10", "lot-s2 4 32x006 Business 10", "lot-s3 2 32x010 Service 100", "lot-l1 3 64x012 Residential 10");
 		double all = 1.1;
-		Near((15 + Pow(3, 1.85)) * 1.3 * .8 * all, L("lot-s1").EarningsForSeconds(1));
-		Near((20 + Pow(4, 1.85)) * 1.15 * 1.1 * all * 2, L("lot-s2").EarningsForSeconds(2));
-		Near((10 + Pow(2, 1.85)) * 2.5 * 1.1 * all, L("lot-s3").EarningsForSeconds(1));
-		Near((15 + Pow(3, 1.85)) * 4 * 1.3 * .8 * all * 1.75, L("lot-l1").EarningsForSeconds(1));
+		Near((15 + Math.Pow(3, 1.85)) * 1.3 * .8 * all, L("lot-s1").EarningsForSeconds(1));
+		Near((20 + Math.Pow(4, 1.85)) * 1.15 * 1.1 * all * 2, L("lot-s2").EarningsForSeconds(2));
+		Near((10 + Math.Pow(2, 1.85)) * 2.5 * 1.1 * all, L("lot-s3").EarningsForSeconds(1));
+		Near((15 + Math.Pow(3, 1.85)) * 4 * 1.3 * .8 * all * 1.75, L("lot-l1").EarningsForSeconds(1));
 		Assert.Equal(0, L("lot-s4").EarningsForSeconds(1));
 		Assert.Equal(0, L("lot-power").EarningsForSeconds(1));
 		// Under construction the new level earns 5 a level less.
 		Do("press OnButtonDown");
 		Assert.True(L("lot-s3").isBuilding());
-		Near((10 + Pow(3, 1.85)) * 2.5 * 1.1 * all, L("lot-s3").EarningsForSeconds(1));
+		Near((10 + Math.Pow(3, 1.85)) * 2.5 * 1.1 * all, L("lot-s3").EarningsForSeconds(1));
 		// Built (in a second), it earns the full rate.
 		Do("wait 1.5");
 		Assert.False(L("lot-s3").isBuilding());
-		Near((15 + Pow(3, 1.85)) * 2.5 * 1.1 * all, L("lot-s3").EarningsForSeconds(1));
+		Near((15 + Math.Pow(3, 1.85)) * 2.5 * 1.1 * all, L("lot-s3").EarningsForSeconds(1));
 	}
 
 	[Fact]
@@ -165,7 +161,7 @@ public class Rules : Play {
 		// s2 (oldest) starts building; the rest is set as a save could hold it.
 		Do("press OnButtonDown");
 		Lot s1 = L("lot-s1"), s2 = L("lot-s2"), power = L("lot-power");
-		string building = (string)s2.buildingInfo["fab"];
+		string building = s2.buildingInfo["fab"];
 		Assert.True(s2.isBuilding());
 		DateTime t = new DateTime(2020, 5, 6, 7, 8, 9);
 		s1.lotLvl = 7;
